@@ -1,0 +1,252 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace HandyModule.Camera
+{
+	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Unicode)]
+	[LicenseProvider(typeof(Licensing2.ComponentLicenseProvider))]
+	public class MindVision : CameraBase
+	{
+		protected int m_hCamera;
+
+		protected IntPtr m_ImageBuffer;
+
+		protected IntPtr m_ImageBufferSnapshot;
+
+		protected int m_iDisplayedFrames;
+
+		protected MVSDK.CAMERA_SNAP_PROC m_CaptureCallback;
+
+		protected IntPtr m_iCaptureCallbackCtx;
+
+		protected Thread m_tCaptureThread;
+
+		protected bool m_bExitCaptureThread;
+
+		protected IntPtr m_iSettingPageMsgCallbackCtx;
+
+		/// <summary>
+		/// Static, so the delegate stays reachable while native code may call it.
+		/// </summary>
+		protected static MVSDK.CAMERA_CONNECTION_STATUS_CALLBACK cameraStatusCallBack;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public MindVision()
+		{
+			// -1 marks that no handle has been opened.
+			this.m_hCamera = -1;
+			this.m_iDisplayedFrames = 0;
+			this.m_bInitOldGammaValue = true;
+			// Allocates an 8 MiB (8388608 bytes) unmanaged snapshot buffer. The GC does not free
+			// it.
+			this.m_ImageBufferSnapshot = Marshal.AllocHGlobal(8388608);
+			this.m_CaptureCallback = null;
+			this.m_iCaptureCallbackCtx = new IntPtr(-1);
+			this.m_iSettingPageMsgCallbackCtx = new IntPtr(-1);
+			this.m_tCaptureThread = null;
+			this.m_bExitCaptureThread = false;
+		}
+
+		public override bool Connected
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				// Always reports connected, so SetParameter never skips this camera.
+				return true;
+			}
+		}
+
+		public override double AnalogGain
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.m_tCameraInfo.AnalogGain;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// For this one model with no reported range, gain is clamped to 4.0–5.99609375 and
+				// snapped to steps of 0.03125. For example, 4.1 gives 131.2 steps, which rounds to
+				// 131, giving 4.09375. Math.Round rounds halfway values to even.
+				if (this.m_tCameraInfo.AnalogGainRange.Min == -1 && this.m_tCameraInfo.Model == "MV-U300-21GC 2019/11/15")
+				{
+					if (value < 4.0)
+					{
+						this.m_tCameraInfo.AnalogGain = 4.0;
+					}
+					else if (value > 5.99609375)
+					{
+						this.m_tCameraInfo.AnalogGain = 5.99609375;
+					}
+					else
+					{
+						this.m_tCameraInfo.AnalogGain = Math.Round(value / 0.03125) * 0.03125;
+					}
+				}
+				else
+				{
+					this.m_tCameraInfo.AnalogGain = value;
+				}
+				// Every setter pushes the full parameter set, so setting several properties sends
+				// several updates.
+				this.UpdateCameraParameters();
+			}
+		}
+
+		public override TriggerMode TriggerMode
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.m_tCameraInfo.TriggerMode;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.m_tCameraInfo.TriggerMode = value;
+				this.UpdateCameraParameters();
+			}
+		}
+
+		public override TriggerSignalMode TriggerSignalMode
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.m_tCameraInfo.TriggerSignalMode;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.m_tCameraInfo.TriggerSignalMode = value;
+				this.UpdateCameraParameters();
+			}
+		}
+
+		public override ExposureMode ExposureMode
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.m_tCameraInfo.ExposureMode;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				// Only Timed and Off are accepted. Any other mode falls back to Timed.
+				this.m_tCameraInfo.ExposureMode = ((value == ExposureMode.Timed || value == ExposureMode.Off) ? value : ExposureMode.Timed);
+				this.UpdateCameraParameters();
+			}
+		}
+
+		public override double ExposureTime
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return this.m_tCameraInfo.ExposureTime;
+			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				this.m_tCameraInfo.ExposureTime = value;
+				this.UpdateCameraParameters();
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void CaptureThreadProc()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void SettingPageMessageCallback(int hCamera, uint msg, uint param, IntPtr context)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Loading()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool Open(CameraInfo camera)
+		{
+			// The settings page and connection are opened only when the base Open returns false.
+			// This method returns true either way.
+			if (base.Open(camera) == false)
+			{
+				this.Setting();
+				this.Connection();
+			}
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool Close()
+		{
+			// Disconnects before releasing, and only if the base close succeeded.
+			if (base.Close() == false)
+			{
+				return false;
+			}
+			this.Disconnection();
+			this.Release();
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool Start()
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool Stop()
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Setting()
+		{
+			// Passes the stored handle. Before any open, this is still -1.
+			MVSDK.CameraShowSettingPage(this.m_hCamera, 1);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool DefaultSetting()
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool LoadSetting()
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool SaveSetting()
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool SoftTrigger()
+		{
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static MindVision()
+		{
+			LicenseManager.Validate(typeof(MindVision));
+		}
+	}
+}

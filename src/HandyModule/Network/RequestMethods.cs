@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Net;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Newtonsoft.Json;
+
+namespace HandyModule.Network
+{
+	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Unicode)]
+	[LicenseProvider(typeof(Licensing2.ComponentLicenseProvider))]
+	public class RequestMethods
+	{
+		private static CookieContainer cookieContainer;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string HttpRequestMultipartPostMethod(string url, int timeout)
+		{
+			byte[] array = Common.Tools.ReadFileToByteArray("/fenmera/Signal/Reporting/ImageData/20230317/20230317095950_1657.png");
+			Dictionary<string, string> valueTuples = new Dictionary<string, string>();
+			valueTuples.Add("file", Convert.ToBase64String(array));
+			valueTuples.Add("format", Path.GetExtension("/fenmera/Signal/Reporting/ImageData/20230317/20230317095950_1657.png"));
+			valueTuples.Add("mask", array.ComputeHash().ToHexString());
+			string contentMd5;
+			string date;
+			string authorization;
+			array.CreateSignature(out contentMd5, out date, out authorization);
+			object obj = HttpRequestMethods.PostMethod(url, timeout, valueTuples, new Dictionary<string, string>
+			{
+				{
+					"ContentMD5",
+					contentMd5
+				},
+				{
+					"Content-Type",
+					Require.ContentType
+				},
+				{
+					"Date",
+					date
+				},
+				{
+					"Authorization",
+					authorization
+				}
+			}, null);
+			string value = JsonHelper.GetValue(obj, "errorCode");
+			string message = JsonHelper.GetValue(obj, "msg");
+			// Any non-empty "msg" is treated as an error and thrown. Otherwise the "errorCode"
+			// value is returned.
+			if (message != "")
+			{
+				throw new Exception(message);
+			}
+			return value;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string HttpRequestMultipartPostMethod(string url, int timeout, Dictionary<string, string> keyValues)
+		{
+			object obj;
+			// With a "file" key, the value is read as a path, replaced by the file's Base64
+			// content, and a "mask" hash is added. This changes the caller's dictionary, and a
+			// "mask" key already present makes Add throw.
+			if (keyValues.ContainsKey("file"))
+			{
+				byte[] array = Common.Tools.ReadFileToByteArray(keyValues["file"].ToString());
+				Dictionary<string, string> valueTuples = keyValues;
+				valueTuples["file"] = Convert.ToBase64String(array);
+				valueTuples.Add("mask", array.ComputeHash().ToHexString());
+				string contentMd5;
+				string date;
+				string authorization;
+				// The signature is computed over the raw file bytes, not over the encoded form
+				// fields.
+				array.CreateSignature(out contentMd5, out date, out authorization);
+				obj = HttpRequestMethods.PostMethod(url, timeout, valueTuples, new Dictionary<string, string>
+				{
+					{
+						"ContentMD5",
+						contentMd5
+					},
+					{
+						"Content-Type",
+						Require.ContentType
+					},
+					{
+						"Date",
+						date
+					},
+					{
+						"Authorization",
+						authorization
+					}
+				}, null);
+			}
+			else
+			{
+				// Without a file, the fields go as unsigned JSON.
+				string json = JsonConvert.SerializeObject(keyValues);
+				obj = HttpRequestMethods.PostString(url, timeout, null, json);
+			}
+			string value = JsonHelper.GetValue(obj, "errorCode");
+			string message = JsonHelper.GetValue(obj, "msg");
+			if (message != "")
+			{
+				throw new Exception(message);
+			}
+			return value;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string HttpRequestPostMethod(string url, int timeout, string contentType, string postString)
+		{
+			string contentMd5;
+			string date;
+			string authorization;
+			// The signature covers the exact body string, so the body must not change after
+			// signing.
+			postString.CreateSignature(out contentMd5, out date, out authorization);
+			string response = HttpRequestMethods.PostString(url, timeout, new Dictionary<string, string>
+			{
+				{
+					"ContentMD5",
+					contentMd5
+				},
+				{
+					"Content-Type",
+					contentType
+				},
+				{
+					"Date",
+					date
+				},
+				{
+					"Authorization",
+					authorization
+				}
+			}, postString);
+			string value = JsonHelper.GetValue(response, "errorCode");
+			string message = JsonHelper.GetValue(response, "msg");
+			if (message != "")
+			{
+				throw new Exception(message);
+			}
+			return value;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string HttpRequestPostMethod(string url, int timeout, string contentType, string postString, Dictionary<string, string> headers)
+		{
+			string contentMd5;
+			string date;
+			string authorization;
+			postString.CreateSignature(out contentMd5, out date, out authorization);
+			// A supplied dictionary is changed in place. The signing headers overwrite any
+			// same-named entries. Unlike the overload above, the raw response is returned without
+			// error checks.
+			Dictionary<string, string> dictionary = headers == null ? new Dictionary<string, string>() : headers;
+			dictionary["ContentMD5"] = contentMd5;
+			dictionary["Content-Type"] = contentType;
+			dictionary["Date"] = date;
+			dictionary["Authorization"] = authorization;
+			return HttpRequestMethods.PostString(url, timeout, dictionary, postString);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string HttpRequestGetMethod(string url, int timeout, string contentType)
+		{
+			return HttpRequestMethods.GetString(url, timeout, new Dictionary<string, string>
+			{
+				{
+					"Content-Type",
+					contentType
+				}
+			});
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string HttpRequestGetMethod(string url, int timeout, string contentType, Dictionary<string, string> headers)
+		{
+			// A supplied dictionary is changed in place, and its Content-Type is overwritten.
+			Dictionary<string, string> dictionary = headers == null ? new Dictionary<string, string>() : headers;
+			dictionary["Content-Type"] = contentType;
+			return HttpRequestMethods.GetString(url, timeout, dictionary);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public RequestMethods()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static RequestMethods()
+		{
+			LicenseManager.Validate(typeof(RequestMethods));
+			// A single container created once and shared by all calls of this type.
+			RequestMethods.cookieContainer = new CookieContainer();
+		}
+	}
+}

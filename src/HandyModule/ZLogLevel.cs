@@ -1,0 +1,10 @@
+namespace HandyModule
+{
+    /// <summary>
+    /// Level of a message raised through MessageEventArgs.
+    /// </summary>
+    public enum ZLogLevel
+    {
+        ERROR
+    }
+}

@@ -10,7 +10,8 @@ namespace HandyModule
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Unicode)]
     public class IniFileHandle
     {
-        private static readonly char[] separators = new char[] { ' ', '\t' };
+        // The value is what stands after the first '='.
+        private static readonly char[] separators = new char[] { '=' };
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ReadIniStr(string section, string key, string defaultValue, string fileName)
@@ -84,11 +85,14 @@ namespace HandyModule
 
             if (match.Success)
             {
+                int sectionIndex = match.Groups["Section"].Index;
                 regex = new Regex(@"^(?!;)\s*" + key + @"\s*(?==)([\s\S]*?)$", RegexOptions.Singleline | RegexOptions.Multiline);
                 match = regex.Match(match.Groups["Section"].Value);
                 if (match.Success)
                 {
-                    saveValue = Regex.Replace(saveValue, key + @"=" + match.Value.Split(separators, 2)[1].Trim(), key + @"=" + value);
+                    // The key's line is replaced where the file holds it, inside this section only;
+                    // what stands before the '=' is kept.
+                    saveValue = saveValue.Remove(sectionIndex + match.Index, match.Length).Insert(sectionIndex + match.Index, match.Value.Split(separators, 2)[0].TrimEnd() + " = " + value);
                 }
                 else
                 {

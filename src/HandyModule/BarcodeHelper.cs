@@ -114,7 +114,10 @@ namespace HandyModule
                     CharacterSet = "UTF-8",
                     Width = width,
                     Height = width,
-                    Margin = margin
+                    Margin = margin,
+                    // The highest error correction lets the code still read with a logo over its
+                    // middle.
+                    ErrorCorrection = ZXing.QrCode.Internal.ErrorCorrectionLevel.H
                 };
 
                 var barcodeWriter = new BarcodeWriter { Format = BarcodeFormat.QR_CODE, Options = encodeOptions };
@@ -257,27 +260,22 @@ namespace HandyModule
         {
             try
             {
-                var datamatrix = new ZXing.Datamatrix.Encoder.DefaultPlacement(content, -1, content.Length);
-                // If either field is not found, GetField returns null. The next call then throws
-                // and the method returns null.
-                object a1 = datamatrix.GetType().GetField("a", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(datamatrix);
-                var lList = (System.Collections.BitArray[])a1.GetType().GetField("g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(a1);
+                // With no size asked for, the writer gives the symbol's module matrix, one bit per
+                // module. Content it cannot encode throws, and the method returns null.
+                var modules = new ZXing.Datamatrix.DataMatrixWriter().encode(content, ZXing.BarcodeFormat.DATA_MATRIX, 0, 0);
 
-                // Columns are taken from the first row and rows from the array length, so all rows
-                // must be the same length.
-                int width = lList[0].Length;
-                int height = lList.Length;
+                int width = modules.Width;
+                int height = modules.Height;
                 // Example: 10 x 10 modules, moduleSize 5 and margin 1 give (10 * 5) + 2 = 52
                 // pixels per side.
                 var barcodeImage = new Bitmap((width * moduleSize) + (margin * 2), (height * moduleSize) + (margin * 2), PixelFormat.Format32bppArgb);
                 for (int y = 0; y < height; y++)
                 {
-                    var bits = lList[y];
                     int targetY = margin + (y * moduleSize);
 
                     for (int x = 0; x < width; x++)
                     {
-                        bool isBlack = bits[x];
+                        bool isBlack = modules[x, y];
                         int moduleX = margin + (x * moduleSize);
 
                         for (int x2 = 0; x2 < moduleSize; x2++)

@@ -104,12 +104,13 @@ namespace HandyModule
 			// 实例化clientSocket
 			clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
-			// BeginConnect only starts the connect, so reaching the lines after this try does not
-			// mean the connection succeeded.
+			// BeginConnect only starts the connect: the wait below takes its outcome, and
+			// OnConnected raises the success event once the connect has completed.
+			IAsyncResult connecting;
 			try
 			{
 				// 异步连接
-				clientSocket.BeginConnect(this.endPoint, new AsyncCallback(OnConnected), clientSocket);
+				connecting = clientSocket.BeginConnect(this.endPoint, new AsyncCallback(OnConnected), clientSocket);
 			}
 			catch (Exception ex)
 			{
@@ -119,8 +120,10 @@ namespace HandyModule
 				return false;
 			}
 
-			// 抛出连接成功事件
-			this.OnConnectEvent(this, new SocketMessagedEventArgs("Connect to " + clientSocket.RemoteEndPoint + " success!", "Connect"));
+			// 等待连接结束
+			connecting.AsyncWaitHandle.WaitOne();
+			if (!clientSocket.Connected)
+				return false;
 			// 判断是否为重新连接
 			if (is_reconnection)
 				// 开启重新连接
@@ -198,6 +201,9 @@ namespace HandyModule
 			// caller's thread.
 			try
 			{
+				// 结束异步连接 (a failed connect throws here and is reported as a message)
+				clientSocket.EndConnect(asyn);
+
 				// 抛出已连接成功事件
 				this.OnConnectEvent(this, new SocketMessagedEventArgs("Connect success!", "OnConnected"));
 				
@@ -221,10 +227,16 @@ namespace HandyModule
 				// 获取接收到的数据的长度
 				int reviceCount = clientSocket.EndReceive(asyn);
 
+				// A count of 0 means the peer closed: the disconnect is raised once and receiving
+				// stops.
+				if (reviceCount == 0)
+				{
+					this.OnDisconnectEvent(this, new SocketMessagedEventArgs("Disconnected by the remote host!", "OnReceived"));
+					return;
+				}
+
 				// 获取接收到的数据
 				byte[] data = new byte[reviceCount];
-				// A count of 0 means the peer closed; an empty array is still raised as received
-				// data and receiving starts again.
 				Buffer.BlockCopy(sendBytes, 0, data, 0, data.Length);
 
 				// 抛出收到数据事件

@@ -160,10 +160,10 @@ namespace HandyModule
 		// 已断开
 		private void OnClientDisconnected(Socket clientSocket)
 		{
+			// The end point is read before the socket is closed.
+			EndPoint remoteEndPoint = clientSocket.RemoteEndPoint;
 			try
 			{
-				// 结束此异步接收
-				clientSocket.EndReceive(null);
 				// 关闭连接
 				clientSocket.Close();
 			}
@@ -177,7 +177,7 @@ namespace HandyModule
 			clientArrayList.Remove(clientSocket);
 
 			//抛出已断开事件
-			OnDisconnectEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, "OnClientDisconnected"));
+			OnDisconnectEvent(this, new SocketMessagedEventArgs(remoteEndPoint, "OnClientDisconnected"));
 		}
 
 		// 收到数据
@@ -189,12 +189,18 @@ namespace HandyModule
 			{
 				int iRx = cS.socket.EndReceive(asyn);
 
+				// A zero-byte read means the peer closed: the client is disconnected and receiving
+				// stops.
+				if (iRx == 0)
+				{
+					OnClientDisconnected(cS.socket);
+					return;
+				}
+
 				// 收到数据
 				byte[] data = new byte[iRx];
 				Buffer.BlockCopy(cS.buffer, 0, data, 0, data.Length);
 
-				// A zero-byte read, which means the peer closed, is still raised as data and
-				// receiving goes on.
 				OnReceivedEvent(this, new SocketReceivedEventArgs(cS.socket.RemoteEndPoint, data, "OnDataReceived"));
 
 				// 恢复数据
@@ -206,8 +212,9 @@ namespace HandyModule
 			}
 			catch (Exception)
 			{
-				// 抛出断开连接事件
-				OnDisconnectEvent(this, new SocketMessagedEventArgs(cS.socket.RemoteEndPoint, "OnDataReceived"));
+				// 抛出断开连接事件 (the socket may be closed already, so its end point is the one
+				// kept at connect)
+				OnDisconnectEvent(this, new SocketMessagedEventArgs(cS.endPoint, "OnDataReceived"));
 			}
 		}
 
@@ -505,14 +512,16 @@ namespace HandyModule
 		private class ReceiveState
 		{
 			/// <summary>
-			/// Holds one client's socket and its 2048-byte receive buffer.
+			/// Holds one client's socket, its end point and its 2048-byte receive buffer.
 			/// </summary>
 			public Socket socket;
+			public EndPoint endPoint;
 			public byte[] buffer;
 
 			public ReceiveState(Socket clientSocket)
 			{
 				socket = clientSocket;
+				endPoint = clientSocket.RemoteEndPoint;
 
 				//用于接收网络流信息
 				buffer = new byte[1024 * 2];//2kb

@@ -1,0 +1,36 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace HandyModule.Tests
+{
+    internal static class Wait
+    {
+        /// <summary>
+        /// Polls until the condition holds or five seconds pass; gives the last value.
+        /// </summary>
+        public static bool Until(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!condition())
+            {
+                if (DateTime.Now > end) return false;
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A loopback port where nothing listens at the moment.
+        /// </summary>
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}

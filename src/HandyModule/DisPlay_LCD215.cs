@@ -56,8 +56,6 @@ namespace HandyModule
                 {
                     InjectionLine(line);
                 }
-                // A fixed test line is always written after the given lines.
-                InjectionLine("中文顯示測試");
                 return true;
             }
             catch (Exception ex)

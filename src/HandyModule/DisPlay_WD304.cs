@@ -55,7 +55,6 @@ namespace HandyModule
                 {
                     InjectionLine(line);
                 }
-                InjectionLine("中文顯示測試");
                 return true;
             }
             catch (Exception ex)

@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 
 namespace HandyModule.Network
 {
@@ -15,14 +16,36 @@ namespace HandyModule.Network
 
         #region 构造函数
 
+        /// <summary>
+        /// Reads a frame: header, content, then the check byte of the content. A buffer that
+        /// doesn't hold a whole frame, or whose check byte disagrees, gives a frame without content.
+        /// </summary>
         public DataFrame(byte[] buffer)
         {
-
+            DataBuffer = buffer;
+            DataHeader = DataFrameHeader.Parse(buffer);
+            if (DataHeader == null || DataHeader.ContentLength < 0 || buffer.Length < DataFrameHeader.Size + DataHeader.ContentLength + 1)
+            {
+                return;
+            }
+            byte[] content = new byte[DataHeader.ContentLength];
+            Buffer.BlockCopy(buffer, DataFrameHeader.Size, content, 0, content.Length);
+            DataVerify = new byte[] { buffer[DataFrameHeader.Size + content.Length] };
+            if (DataVerify[0] == Verify(content))
+            {
+                DataContent = content;
+            }
         }
 
+        /// <summary>
+        /// Builds a frame of a text, sent as UTF-8.
+        /// </summary>
         public DataFrame(string content)
         {
-
+            DataContent = Encoding.UTF8.GetBytes(content);
+            DataHeader = new DataFrameHeader(DataContent.Length);
+            DataVerify = new byte[] { Verify(DataContent) };
+            DataBuffer = Connect(Connect(DataHeader.GetBytes(), DataContent), DataVerify);
         }
 
         #endregion 构造函数
@@ -31,18 +54,31 @@ namespace HandyModule.Network
 
         public byte[] GetBytes()
         {
-            return null;
+            return DataBuffer;
         }
 
         /// <summary>
-        /// Byte[] 转 string
+        /// Byte[] 转 string; null when the frame holds no valid content.
         /// </summary>
         public string Text
         {
             get
             {
-                return null;
+                return DataContent == null ? null : Encoding.UTF8.GetString(DataContent);
             }
+        }
+
+        /// <summary>
+        /// 校验: the XOR of the content bytes.
+        /// </summary>
+        private static byte Verify(byte[] content)
+        {
+            byte result = 0;
+            foreach (byte b in content)
+            {
+                result ^= b;
+            }
+            return result;
         }
 
         #region private byte[] Connect(byte[] first, byte[] second)

@@ -47,6 +47,23 @@ namespace HandyModule
 
         #region FileFunction
         /// <summary>
+        /// The PictureBox overloads are for Windows Forms callers, and with the default null no
+        /// image is shown. They stand before the ImageSource ones: Mono, which has no WPF, looks a
+        /// caller's overload up in this order and fails at the first one that names a WPF type.
+        /// </summary>
+        public string[] DecodingData(string filePath, PictureBox imagePicture = null, Rectangle rectangle = new Rectangle())
+        {
+            return ObtainDecodingResult(filePath, imagePicture, rectangle);
+        }
+        public string[] DecodingData(MemoryStream sm, PictureBox imagePicture = null, Rectangle rectangle = new Rectangle())
+        {
+            return ObtainDecodingResult(sm, imagePicture, rectangle);
+        }
+        public string[] DecodingData(Bitmap bmp, PictureBox imagePicture = null, Rectangle rectangle = new Rectangle())
+        {
+            return ObtainDecodingResult(bmp, imagePicture, rectangle);
+        }
+        /// <summary>
         /// The ImageSource overloads give the image back through an out parameter, for WPF callers.
         /// </summary>
         public string[] DecodingData(string filePath, out ImageSource handle, Rectangle rectangle = new Rectangle())
@@ -60,22 +77,6 @@ namespace HandyModule
         public string[] DecodingData(Bitmap bmp, out ImageSource handle, Rectangle rectangle = new Rectangle())
         {
             return ObtainDecodingResult(bmp, out handle, rectangle);
-        }
-        /// <summary>
-        /// The PictureBox overloads are for Windows Forms callers, and with the default null no
-        /// image is shown.
-        /// </summary>
-        public string[] DecodingData(string filePath, PictureBox imagePicture = null, Rectangle rectangle = new Rectangle())
-        {
-            return ObtainDecodingResult(filePath, imagePicture, rectangle);
-        }
-        public string[] DecodingData(MemoryStream sm, PictureBox imagePicture = null, Rectangle rectangle = new Rectangle())
-        {
-            return ObtainDecodingResult(sm, imagePicture, rectangle);
-        }
-        public string[] DecodingData(Bitmap bmp, PictureBox imagePicture = null, Rectangle rectangle = new Rectangle())
-        {
-            return ObtainDecodingResult(bmp, imagePicture, rectangle);
         }
         #endregion
         #endregion
@@ -273,6 +274,8 @@ namespace HandyModule
         {
             this.manager = manager;
             InitializeComponent();
+            // The grid opens on the client's own options, a new set while it has none.
+            optionsGrid.SelectedObject = manager.options ?? new DecodingOptions();
             // Closing the form by any route, including the title-bar close, clears this flag, so
             // it only means something between a button click and the close that follows it.
             this.FormClosing += (a, b) => { PreviousBasedReset = false; };

@@ -1,0 +1,9 @@
+namespace HandyModule
+{
+    /// <summary>
+    /// Courtesy display of a decoding client.
+    /// </summary>
+    internal class QuickDisplay
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace OpenCvDecoding
+{
+    /// <summary>
+    /// Image adjustment of a camera client.
+    /// </summary>
+    class OpenCvOcrDecoder
+    {
+    }
+}

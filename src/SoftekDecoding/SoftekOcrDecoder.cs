@@ -1,0 +1,9 @@
+namespace SoftekDecoding
+{
+    /// <summary>
+    /// Settings file of a camera client.
+    /// </summary>
+    class SoftekOcrDecoder
+    {
+    }
+}

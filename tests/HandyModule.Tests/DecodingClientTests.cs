@@ -1,0 +1,84 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using HandyModule;
+using Xunit;
+
+namespace HandyModule.Tests
+{
+    public class DecodingClientTests
+    {
+        /// <summary>
+        /// A page with a QR code on the left half and a Code 128 code on the right half.
+        /// </summary>
+        private static Bitmap TwoCodes()
+        {
+            var page = new Bitmap(640, 200);
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                g.Clear(Color.White);
+                g.DrawImage(BarcodeHelper.Found_QR_CODE("QR-42", 150, 4), 60, 25);
+                g.DrawImage(BarcodeHelper.Found_CODE_128("C128-42"), 320, 70);
+            }
+            return page;
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void DecodesFileStreamAndBitmapWholeOrARegion()
+        {
+            var client = new DecodingClient(Path.GetTempPath(), "test");
+            Bitmap page = TwoCodes();
+            string file = Path.GetTempFileName() + ".png";
+            page.Save(file, ImageFormat.Png);
+            var stream = new MemoryStream();
+            page.Save(stream, ImageFormat.Png);
+
+            // Without options, the defaults read one code (Code 128 or QR) from the whole image.
+            using (var picture = new PictureBox())
+            {
+                Assert.Single(client.DecodingData(file, picture));
+                Assert.Equal(page.Size, picture.Image.Size);
+            }
+            Assert.Single(client.DecodingData(stream));
+            Assert.Equal(new[] { "C128-42" }, client.DecodingData(page, rectangle: new Rectangle(320, 0, 320, 200)));
+            Assert.Equal(new[] { "QR-42" }, client.DecodingData(page, rectangle: new Rectangle(0, 0, 320, 200)));
+
+            var blank = new Bitmap(100, 100);
+            using (Graphics g = Graphics.FromImage(blank)) g.Clear(Color.White);
+            Assert.Null(client.DecodingData(blank));
+        }
+
+        [Fact]
+        public void SettingsDialogOkAppliesTheGridsOptions()
+        {
+            var client = new DecodingClient(Path.GetTempPath(), "test");
+            DecodingOptions shown = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<DecodingSettings>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible) return;
+                timer.Stop();
+                // What the grid's DecodingType editor does: set the option on the object it shows.
+                shown = (DecodingOptions)Field<PropertyGrid>(dialog, "optionsGrid").SelectedObject;
+                shown.DecodingType = DecodingType.QRCode;
+                shown.DecodingNumber = 2;
+                Field<Button>(dialog, "OKButton").PerformClick();
+            };
+            timer.Start();
+            client.Settings();
+
+            Assert.NotNull(shown);
+            string[] texts = client.DecodingData(TwoCodes());
+            Assert.Equal(new[] { "QR-42" }, texts);
+        }
+    }
+}

@@ -2,6 +2,10 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Xunit;
+
+// The forms, the clipboard and the serial stand-ins are shared by the whole machine.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace HandyModule.Tests
 {

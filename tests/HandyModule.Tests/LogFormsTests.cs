@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using HandyModule;
+using Xunit;
+
+namespace HandyModule.Tests
+{
+    public class LogFormsTests
+    {
+        public LogFormsTests()
+        {
+            SystemEnvironment.DebugLogFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void DebugFormShowsTheLogAsItGrows()
+        {
+            var logger = new Logger();
+            logger.Log("one");
+            logger.Log("two");
+            logger.Log("three");
+            DebugForm form = DebugForm.GetFormInstance(logger);
+            form.Show();
+            var log = Field<RichTextBox>(form, "logTextBox");
+            Assert.Equal(3, log.Lines.Count(line => line.Length > 0));
+
+            logger.Log("four");
+            Assert.EndsWith(" four", log.Lines.Where(line => line.Length > 0).Last());
+            Assert.Equal(4, File.ReadAllLines(logger.FilePath).Length);
+
+            Field<Button>(form, "buttonCopy").PerformClick();
+            Assert.Equal(log.Text, Clipboard.GetText());
+
+            int uploads = 0;
+            form.UploadRequested += (s, e) => uploads++;
+            Field<Button>(form, "buttonUpload").PerformClick();
+            Assert.Equal(1, uploads);
+
+            // A user close only hides the shared window.
+            Field<Button>(form, "buttonClose").PerformClick();
+            Assert.False(form.Visible);
+            Assert.False(form.IsDisposed);
+            Assert.Same(form, DebugForm.GetFormInstance(new Logger()));
+        }
+
+        [Fact]
+        public void ErrorFormShowsAnExceptionAndLeavesOnlyQuitAfterContinue()
+        {
+            Exception error;
+            try { throw new InvalidOperationException("disk full"); }
+            catch (Exception ex) { error = ex; }
+
+            using (var form = new ErrorForm(error, "log.txt", "report"))
+            {
+                form.Show();
+                Assert.Contains("InvalidOperationException: disk full", Field<TextBox>(form, "textBoxErrorMessage").Text);
+
+                Field<Button>(form, "buttonContinue").PerformClick();
+                Assert.True(form.Visible);
+                Assert.True(Field<Button>(form, "buttonQuit").Visible);
+                Assert.False(Field<Button>(form, "buttonContinue").Visible);
+                Assert.False(Field<Button>(form, "buttonReportBug").Visible);
+                Assert.Equal(new Logger().FilePath, form.Text);
+            }
+
+            using (var form = new ErrorForm("Title", "handled\nerror", "log.txt", "report", unhandledException: false))
+            {
+                form.Show();
+                Assert.False(Field<Button>(form, "buttonQuit").Visible);
+                Field<Button>(form, "buttonContinue").PerformClick();
+                Assert.False(form.Visible);
+            }
+        }
+
+        [Fact]
+        public void ReportBugCopiesTheLogIntoANewReportFolder()
+        {
+            string logPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".log");
+            File.WriteAllText(logPath, "log text");
+            string reportPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+            using (var form = new ErrorForm("Title", "message", logPath, reportPath, unhandledException: false))
+            {
+                form.Show();
+                // The report ends with an information box, closed here as a user would.
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        open.Close();
+                };
+                timer.Start();
+                Field<Button>(form, "buttonReportBug").PerformClick();
+                timer.Stop();
+            }
+
+            Assert.Equal("log text", File.ReadAllText(Path.Combine(reportPath, Path.GetFileName(logPath))));
+            Assert.True(File.Exists(Path.Combine(reportPath, Path.GetFileName(Logger.Instance.FilePath))));
+        }
+    }
+}

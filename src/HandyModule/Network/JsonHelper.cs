@@ -1,0 +1,19 @@
+using Newtonsoft.Json.Linq;
+
+namespace HandyModule.Network
+{
+    /// <summary>
+    /// Reads a JSON reply.
+    /// </summary>
+    public static class JsonHelper
+    {
+        /// <summary>
+        /// The text of the key's value in a JSON object reply; empty when the key is absent.
+        /// </summary>
+        public static string GetValue(object reply, string key)
+        {
+            JToken value = JObject.Parse(reply.ToString())[key];
+            return value == null ? "" : value.ToString();
+        }
+    }
+}

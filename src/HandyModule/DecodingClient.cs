@@ -360,6 +360,15 @@ namespace DecodingEngines
         bool enabled;
         internal bool GetEnabled() { return enabled; }
         internal void SetEnabled(bool value) { enabled = value; }
+        /// <summary>
+        /// Capture settings of a camera client: mode 1 takes one image a trigger, mode 2 takes
+        /// CaptureCount images CaptureInterval ms apart; delay and timeout in ms.
+        /// </summary>
+        internal int CaptureMode { get; set; } = 1;
+        internal int CaptureCount { get; set; } = 1;
+        internal int CaptureInterval { get; set; }
+        internal int CaptureDelay { get; set; }
+        internal int CaptureTimeout { get; set; }
 
         internal OcrEngine() { }
         internal override bool Initialize()

@@ -131,6 +131,71 @@ namespace HandyModule.Camera
         /// </summary>
         public virtual double ExposureTime { get; set; } = 0;
 
+        /// <summary>
+        /// 伽马值
+        /// </summary>
+        public virtual double GammaValue { get; set; }
+
+        /// <summary>
+        /// 启用伽马
+        /// </summary>
+        public virtual bool OpenGamma { get; set; }
+
+        /// <summary>
+        /// 自动增益
+        /// </summary>
+        public virtual bool GainAuto { get; set; }
+
+        /// <summary>
+        /// 增益
+        /// </summary>
+        public virtual double Gain { get; set; }
+
+        /// <summary>
+        /// 蓝色增益(百分比)
+        /// </summary>
+        public virtual int BlueHundredGain { get; set; }
+
+        /// <summary>
+        /// 绿色增益(百分比)
+        /// </summary>
+        public virtual int GreenHundredGain { get; set; }
+
+        /// <summary>
+        /// 红色增益(百分比)
+        /// </summary>
+        public virtual int RedHundredGain { get; set; }
+
+        /// <summary>
+        /// 启用白平衡
+        /// </summary>
+        public virtual bool OpenBalancedRatio { get; set; }
+
+        /// <summary>
+        /// 蓝色增益
+        /// </summary>
+        public virtual double BlueGain { get; set; }
+
+        /// <summary>
+        /// 绿色增益
+        /// </summary>
+        public virtual double GreenGain { get; set; }
+
+        /// <summary>
+        /// 红色增益
+        /// </summary>
+        public virtual double RedGain { get; set; }
+
+        /// <summary>
+        /// 图像宽度
+        /// </summary>
+        public virtual int Width { get; set; }
+
+        /// <summary>
+        /// 图像高度
+        /// </summary>
+        public virtual int Height { get; set; }
+
         #endregion
 
         #region 定义变量
@@ -177,14 +242,75 @@ namespace HandyModule.Camera
         public abstract void Loading();
 
         /// <summary>
-        /// 连接-声明[必要方法]
+        /// 初始化: loads the camera.
         /// </summary>
-        public abstract bool Open(CameraInfo camera);
+        public virtual void Initialize()
+        {
+            Loading();
+        }
 
         /// <summary>
-        /// 断开-声明[必要方法]
+        /// 释放: closes the camera.
         /// </summary>
-        public abstract bool Close();
+        public virtual void Dispose()
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// 连接: keeps the chosen camera's serial number and name. The base holds no device, so it
+        /// reports the camera as not yet opened and the subclass connects it.
+        /// </summary>
+        public virtual bool Open(CameraInfo camera)
+        {
+            Sn = camera?.SerialNumber;
+            Name = camera?.Name;
+            return false;
+        }
+
+        /// <summary>
+        /// 断开: ends the work state; the subclass then releases its device.
+        /// </summary>
+        public virtual bool Close()
+        {
+            WorkState = false;
+            return true;
+        }
+
+        /// <summary>
+        /// 相机参数: the camera's current parameters, as its properties hold them.
+        /// </summary>
+        public virtual CameraParameters GetCameraInfo()
+        {
+            return new CameraParameters
+            {
+                Width = Width,
+                Height = Height,
+                TriggerMode = TriggerMode,
+                TriggerSignalMode = TriggerSignalMode,
+                ExposureMode = ExposureMode,
+                ExposureTime = ExposureTime,
+                AnalogGain = AnalogGain,
+                GammaValue = GammaValue,
+                OpenGamma = OpenGamma,
+                GainAuto = GainAuto,
+                Gain = Gain,
+                BlueHundredGain = BlueHundredGain,
+                GreenHundredGain = GreenHundredGain,
+                RedHundredGain = RedHundredGain,
+                OpenBalancedRatio = OpenBalancedRatio,
+                BlueGain = BlueGain,
+                GreenGain = GreenGain,
+                RedGain = RedGain
+            };
+        }
+
+        /// <summary>
+        /// 一次白平衡: the base holds no device, so there is nothing to balance.
+        /// </summary>
+        public virtual void BalanceWhiteOnce()
+        {
+        }
 
 
         /// <summary>

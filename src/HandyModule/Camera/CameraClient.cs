@@ -8,6 +8,13 @@ namespace HandyModule.Camera
     /// </summary>
     public class CameraClient : ClientBase
     {
+        /// <summary>
+        /// 构造
+        /// </summary>
+        public CameraClient(string filePath, string cameraName) : base(filePath, cameraName)
+        {
+        }
+
         #region 实现方法
         /// <summary>
         /// 消息返回事件

@@ -50,6 +50,28 @@ namespace HandyModule.Camera
             set { _CameraList = value; }
         }
 
+        private string _Name;
+        /// <summary>
+        /// Gets or sets the name shown in the camera list.
+        /// </summary>
+        /// <value>The name.</value>
+        public string Name
+        {
+            get { return _Name; }
+            set { _Name = value; }
+        }
+
+        private CameraInfo _Value;
+        /// <summary>
+        /// Gets or sets the camera of that name.
+        /// </summary>
+        /// <value>The camera.</value>
+        public CameraInfo Value
+        {
+            get { return _Value; }
+            set { _Value = value; }
+        }
+
         #endregion Properties
     }
 }

@@ -34,6 +34,21 @@ namespace HandyModule.Camera
             get { return _Image; }
             set { _Image = value; }
         }
+        private string _FilePath;
+        /// <summary>
+        /// Gets or sets the folder that the image belongs to.
+        /// </summary>
+        /// <value>The file path.</value>
+        public string FilePath
+        {
+            get { return _FilePath; }
+            set { _FilePath = value; }
+        }
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CameraImage"/> class, to be filled by an
+        /// object initializer.
+        /// </summary>
+        public CameraImage() { }
         /// <summary>
         /// Initializes a new instance of the <see cref="CameraImage"/> class.
         /// </summary>

@@ -74,6 +74,21 @@ namespace HandyModule.Camera
             set { _ProductSeries = value; }
         }
         /// <summary>
+        /// Opens this camera (a MindVision camera, the type the project can open) and hands it to
+        /// the client, closing the one it had. True when the camera reports itself opened.
+        /// </summary>
+        public bool OpenCameraByCameraSelect(ClientBase client)
+        {
+            CameraBase camera = new MindVision();
+            if (!camera.Open(this))
+            {
+                return false;
+            }
+            client.camera?.Close();
+            client.camera = camera;
+            return true;
+        }
+        /// <summary>
         /// Returns a <see cref="System.String" /> that represents this instance.
         /// </summary>
         /// <returns>A <see cref="System.String" /> that represents this instance.</returns>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -29,6 +30,8 @@ namespace HandyModule.Camera
 		public CameraSelect(string name)
 		{
 			this.InitializeComponent();
+			// The type list follows CameraType in enum order, as its index is cast to it.
+			this.comboBoxType.ItemsSource = Enum.GetNames(typeof(CameraType));
 			switch (name)
 			{
 			case "板卡相机":

@@ -30,6 +30,11 @@ namespace HandyModule.Camera
 		public event EventHandler<CameraCompleteEventArgs> OnCompleteEvent;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		public CameraWorker(string filePath, string cameraName) : base(filePath, cameraName)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RegisterEvents()
 		{
 			this.camera.OnReceivedEvent += this.OnCameraReceived;
@@ -64,7 +69,7 @@ namespace HandyModule.Camera
 			}
 			this.images.Add(new CameraImage
 			{
-				Bitmap = (Bitmap)e.Message
+				Image = (Bitmap)e.Message
 			});
 		}
 
@@ -72,6 +77,9 @@ namespace HandyModule.Camera
 		private void OnCameraReceived(object sender, CameraReceiveEventArgs e)
 		{
 			this.OnReceivedMethod(sender, e);
+			// Each frame from the camera is also handed on as a single-trigger message, which the
+			// two collectors below take.
+			base.OnMessagedMethod(this, new MessageEventArgs(EventTypeEnum.TriggerSingle, e.Image));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -84,7 +92,7 @@ namespace HandyModule.Camera
 			case EventTypeEnum.TriggerSingle:
 				this.AddImage(new CameraImage
 				{
-					Bitmap = (Bitmap)e.Message
+					Image = (Bitmap)e.Message
 				});
 				break;
 			case EventTypeEnum.TriggerMultiple:
@@ -335,10 +343,10 @@ namespace HandyModule.Camera
 			{
 				return;
 			}
-			// Any trigger value other than "Off" turns triggering on. Any signal value other than
-			// "Hardware" means software.
-			base.camera.TriggerMode = ((base.options.TriggerMode == "Off") ? TriggerMode.Off : TriggerMode.On);
-			base.camera.TriggerSignalMode = ((base.options.TriggerSignalMode == "Hardware") ? TriggerSignalMode.Hardware : TriggerSignalMode.Software);
+			// Any trigger value other than Off turns triggering on. Any signal value other than
+			// Hardware means software.
+			base.camera.TriggerMode = ((base.options.TriggerMode == TriggerMode.Off) ? TriggerMode.Off : TriggerMode.On);
+			base.camera.TriggerSignalMode = ((base.options.TriggerSignalMode == TriggerSignalMode.Hardware) ? TriggerSignalMode.Hardware : TriggerSignalMode.Software);
 			base.camera.GammaValue = base.options.GammaValue;
 			base.camera.OpenGamma = base.options.OpenGamma;
 			base.camera.GainAuto = base.options.GainAuto;
@@ -350,8 +358,8 @@ namespace HandyModule.Camera
 			base.camera.BlueGain = base.options.BlueGain;
 			base.camera.GreenGain = base.options.GreenGain;
 			base.camera.RedGain = base.options.RedGain;
-			// Any value other than "Off" selects timed exposure.
-			base.camera.ExposureMode = ((base.options.ExposureMode == "Off") ? ExposureMode.Off : ExposureMode.Timed);
+			// Any value other than Off selects timed exposure.
+			base.camera.ExposureMode = ((base.options.ExposureMode == ExposureMode.Off) ? ExposureMode.Off : ExposureMode.Timed);
 			base.camera.ExposureTime = base.options.ExposureTime;
 			base.camera.BalanceWhiteOnce();
 			// Index 0 holds saturation and index 1 holds contrast.

@@ -33,6 +33,14 @@ namespace HandyModule.Camera
 		/// </summary>
 		protected static MVSDK.CAMERA_CONNECTION_STATUS_CALLBACK cameraStatusCallBack;
 
+		/// <summary>
+		/// The camera's parameters as this class last set or read them; UpdateCameraParameters
+		/// pushes them to the SDK.
+		/// </summary>
+		protected CameraParameters m_tCameraInfo = new CameraParameters();
+
+		protected bool m_bInitOldGammaValue;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MindVision()
 		{
@@ -241,6 +249,66 @@ namespace HandyModule.Camera
 		public override bool SoftTrigger()
 		{
 			return true;
+		}
+
+		/// <summary>
+		/// Opens the camera of the serial number that Open kept; a failure is reported with the
+		/// SDK's status and leaves no handle.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected bool Connection()
+		{
+			int status = MVSDK.CameraInit(base.Sn, out this.m_hCamera);
+			if (status != MVSDK.CAMERA_STATUS_SUCCESS)
+			{
+				this.m_hCamera = -1;
+				this.ErrorMessagedMethod($"相机连接失败，状态：{status}", null);
+				return false;
+			}
+			this.UpdateCameraParameters();
+			this.StatusChangedMethod(status, "相机已连接");
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void Disconnection()
+		{
+			if (this.m_hCamera != -1)
+			{
+				MVSDK.CameraUnInit(this.m_hCamera);
+				this.m_hCamera = -1;
+			}
+		}
+
+		/// <summary>
+		/// Frees the unmanaged image buffers.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void Release()
+		{
+			if (this.m_ImageBuffer != IntPtr.Zero)
+			{
+				Marshal.FreeHGlobal(this.m_ImageBuffer);
+				this.m_ImageBuffer = IntPtr.Zero;
+			}
+			if (this.m_ImageBufferSnapshot != IntPtr.Zero)
+			{
+				Marshal.FreeHGlobal(this.m_ImageBufferSnapshot);
+				this.m_ImageBufferSnapshot = IntPtr.Zero;
+			}
+		}
+
+		/// <summary>
+		/// Pushes trigger mode (0 continuous, 1 software, 2 hardware), exposure time and analog
+		/// gain to the SDK.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected void UpdateCameraParameters()
+		{
+			int triggerMode = this.m_tCameraInfo.TriggerMode == TriggerMode.Off ? 0 : (this.m_tCameraInfo.TriggerSignalMode == TriggerSignalMode.Software ? 1 : 2);
+			MVSDK.CameraSetTriggerMode(this.m_hCamera, triggerMode);
+			MVSDK.CameraSetExposureTime(this.m_hCamera, this.m_tCameraInfo.ExposureTime);
+			MVSDK.CameraSetAnalogGain(this.m_hCamera, this.m_tCameraInfo.AnalogGain);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

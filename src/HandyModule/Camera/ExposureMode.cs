@@ -1,0 +1,11 @@
+namespace HandyModule.Camera
+{
+    /// <summary>
+    /// 曝光模式
+    /// </summary>
+    public enum ExposureMode
+    {
+        Off,
+        Timed
+    }
+}

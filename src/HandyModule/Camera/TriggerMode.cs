@@ -1,0 +1,11 @@
+namespace HandyModule.Camera
+{
+    /// <summary>
+    /// 触发模式
+    /// </summary>
+    public enum TriggerMode
+    {
+        Off,
+        On
+    }
+}

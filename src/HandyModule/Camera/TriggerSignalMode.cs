@@ -1,0 +1,11 @@
+namespace HandyModule.Camera
+{
+    /// <summary>
+    /// 触发信号
+    /// </summary>
+    public enum TriggerSignalMode
+    {
+        Software,
+        Hardware
+    }
+}

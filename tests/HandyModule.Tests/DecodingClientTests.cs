@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using HandyModule;
 using Xunit;
@@ -24,11 +23,6 @@ namespace HandyModule.Tests
                 g.DrawImage(BarcodeHelper.Found_CODE_128("C128-42"), 320, 70);
             }
             return page;
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         [Fact]
@@ -68,10 +62,10 @@ namespace HandyModule.Tests
                 if (dialog == null || !dialog.Visible) return;
                 timer.Stop();
                 // What the grid's DecodingType editor does: set the option on the object it shows.
-                shown = (DecodingOptions)Field<PropertyGrid>(dialog, "optionsGrid").SelectedObject;
+                shown = (DecodingOptions)TestHelpers.Field<PropertyGrid>(dialog, "optionsGrid").SelectedObject;
                 shown.DecodingType = DecodingType.QRCode;
                 shown.DecodingNumber = 2;
-                Field<Button>(dialog, "OKButton").PerformClick();
+                TestHelpers.Field<Button>(dialog, "OKButton").PerformClick();
             };
             timer.Start();
             client.Settings();

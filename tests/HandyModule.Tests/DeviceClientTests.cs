@@ -52,7 +52,7 @@ namespace HandyModule.Tests
             Assert.Equal(new byte[] { 0x41, 0x42, 0x43, 1, 2, 3 }, Read(peer, 6));
 
             peer.Send(Encoding.ASCII.GetBytes("OK"));
-            Assert.True(Wait.Until(() => { lock (received) return received.Count == 1; }));
+            Assert.True(TestHelpers.Until(() => { lock (received) return received.Count == 1; }));
             Assert.Equal("OK", Encoding.ASCII.GetString(received[0]));
 
             client.CloseConnect();
@@ -70,7 +70,7 @@ namespace HandyModule.Tests
             DeviceClient client = ConnectTo(listener, received, out Socket peer);
 
             peer.Close();
-            Assert.True(Wait.Until(() => { lock (received) return received.Count == 1; }));
+            Assert.True(TestHelpers.Until(() => { lock (received) return received.Count == 1; }));
             Assert.Empty(received[0]);
             listener.Stop();
         }
@@ -93,7 +93,7 @@ namespace HandyModule.Tests
         [Fact]
         public void PortWhereNothingListensGivesFalse()
         {
-            var args = new ConnectArgs { Type = ConnectType.TCPIP, IPAdress = "127.0.0.1", IPPort = Wait.FreePort() };
+            var args = new ConnectArgs { Type = ConnectType.TCPIP, IPAdress = "127.0.0.1", IPPort = TestHelpers.FreePort() };
             Assert.False(new DeviceClient().OpenConnect(args));
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using HandyModule;
 using Xunit;
@@ -15,11 +14,6 @@ namespace HandyModule.Tests
             SystemEnvironment.DebugLogFolderPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         [Fact]
         public void DebugFormShowsTheLogAsItGrows()
         {
@@ -29,23 +23,23 @@ namespace HandyModule.Tests
             logger.Log("three");
             DebugForm form = DebugForm.GetFormInstance(logger);
             form.Show();
-            var log = Field<RichTextBox>(form, "logTextBox");
+            var log = TestHelpers.Field<RichTextBox>(form, "logTextBox");
             Assert.Equal(3, log.Lines.Count(line => line.Length > 0));
 
             logger.Log("four");
             Assert.EndsWith(" four", log.Lines.Where(line => line.Length > 0).Last());
             Assert.Equal(4, File.ReadAllLines(logger.FilePath).Length);
 
-            Field<Button>(form, "buttonCopy").PerformClick();
+            TestHelpers.Field<Button>(form, "buttonCopy").PerformClick();
             Assert.Equal(log.Text, Clipboard.GetText());
 
             int uploads = 0;
             form.UploadRequested += (s, e) => uploads++;
-            Field<Button>(form, "buttonUpload").PerformClick();
+            TestHelpers.Field<Button>(form, "buttonUpload").PerformClick();
             Assert.Equal(1, uploads);
 
             // A user close only hides the shared window.
-            Field<Button>(form, "buttonClose").PerformClick();
+            TestHelpers.Field<Button>(form, "buttonClose").PerformClick();
             Assert.False(form.Visible);
             Assert.False(form.IsDisposed);
             Assert.Same(form, DebugForm.GetFormInstance(new Logger()));
@@ -61,21 +55,21 @@ namespace HandyModule.Tests
             using (var form = new ErrorForm(error, "log.txt", "report"))
             {
                 form.Show();
-                Assert.Contains("InvalidOperationException: disk full", Field<TextBox>(form, "textBoxErrorMessage").Text);
+                Assert.Contains("InvalidOperationException: disk full", TestHelpers.Field<TextBox>(form, "textBoxErrorMessage").Text);
 
-                Field<Button>(form, "buttonContinue").PerformClick();
+                TestHelpers.Field<Button>(form, "buttonContinue").PerformClick();
                 Assert.True(form.Visible);
-                Assert.True(Field<Button>(form, "buttonQuit").Visible);
-                Assert.False(Field<Button>(form, "buttonContinue").Visible);
-                Assert.False(Field<Button>(form, "buttonReportBug").Visible);
+                Assert.True(TestHelpers.Field<Button>(form, "buttonQuit").Visible);
+                Assert.False(TestHelpers.Field<Button>(form, "buttonContinue").Visible);
+                Assert.False(TestHelpers.Field<Button>(form, "buttonReportBug").Visible);
                 Assert.Equal(new Logger().FilePath, form.Text);
             }
 
             using (var form = new ErrorForm("Title", "handled\nerror", "log.txt", "report", unhandledException: false))
             {
                 form.Show();
-                Assert.False(Field<Button>(form, "buttonQuit").Visible);
-                Field<Button>(form, "buttonContinue").PerformClick();
+                Assert.False(TestHelpers.Field<Button>(form, "buttonQuit").Visible);
+                TestHelpers.Field<Button>(form, "buttonContinue").PerformClick();
                 Assert.False(form.Visible);
             }
         }
@@ -98,7 +92,7 @@ namespace HandyModule.Tests
                         open.Close();
                 };
                 timer.Start();
-                Field<Button>(form, "buttonReportBug").PerformClick();
+                TestHelpers.Field<Button>(form, "buttonReportBug").PerformClick();
                 timer.Stop();
             }
 

@@ -22,7 +22,7 @@ namespace HandyModule.Tests
                 UseShellExecute = false,
                 WorkingDirectory = Directory.GetCurrentDirectory(),
             });
-            if (!Wait.Until(() => File.Exists(link)))
+            if (!TestHelpers.Until(() => File.Exists(link)))
                 throw new InvalidOperationException("socat made no " + link);
         }
 

@@ -78,55 +78,55 @@ namespace HandyModule.Tests
         [Fact]
         public void ServerSendsToEachClientByIndex()
         {
-            var server = new ServerProbe(Wait.FreePort());
+            var server = new ServerProbe(TestHelpers.FreePort());
             Assert.True(server.Server.Active());
             var first = new ClientProbe(server.Server.Port);
             Assert.True(first.Client.Connect());
-            Assert.True(Wait.Until(() => server.Server.ActiveConnections == 1));
+            Assert.True(TestHelpers.Until(() => server.Server.ActiveConnections == 1));
             var second = new ClientProbe(server.Server.Port);
             Assert.True(second.Client.Connect());
-            Assert.True(Wait.Until(() => server.Server.ActiveConnections == 2));
+            Assert.True(TestHelpers.Until(() => server.Server.ActiveConnections == 2));
 
             // SendData and SendFile send asynchronously, so each arrival is awaited in turn.
             Assert.True(server.Server.SendText("to first;", 0));
             Assert.True(server.Server.SendData(Encoding.UTF8.GetBytes("bytes to second;"), 1));
-            Assert.True(Wait.Until(() => second.Text == "bytes to second;"));
+            Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;"));
             Assert.True(server.Server.SendFile(TempFile("file to second;"), 1));
-            Assert.True(Wait.Until(() => second.Text == "bytes to second;file to second;"));
+            Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;file to second;"));
             Assert.True(server.Server.SendText("to all;"));
 
-            Assert.True(Wait.Until(() => first.Text == "to first;to all;"));
-            Assert.True(Wait.Until(() => second.Text == "bytes to second;file to second;to all;"));
+            Assert.True(TestHelpers.Until(() => first.Text == "to first;to all;"));
+            Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;file to second;to all;"));
             Assert.True(server.Server.Connected(1));
             Assert.Equal("127.0.0.1", server.Server.RemoteAddress(1));
             Assert.StartsWith("127.0.0.1:", server.Server.RemoteHost(1));
 
             Assert.True(server.Server.CloseConnection(0));
             Assert.Equal(1, server.Server.ActiveConnections);
-            Assert.True(Wait.Until(() => first.Disconnects == 1));
+            Assert.True(TestHelpers.Until(() => first.Disconnects == 1));
             Assert.Equal(1, first.Connects);
 
             // DeActive with a client still connected ends only the server.
             server.Server.DeActive();
-            Assert.True(Wait.Until(() => second.Disconnects == 1));
+            Assert.True(TestHelpers.Until(() => second.Disconnects == 1));
             Assert.Equal(0, first.EmptyReceives + second.EmptyReceives);
         }
 
         [Fact]
         public void ClientSendsTextBytesAndFile()
         {
-            var server = new ServerProbe(Wait.FreePort());
+            var server = new ServerProbe(TestHelpers.FreePort());
             server.Server.Active();
             var client = new ClientProbe(server.Server.Port);
             Assert.True(client.Client.Connect());
-            Assert.True(Wait.Until(() => client.Connects == 1 && client.Client.Connected));
+            Assert.True(TestHelpers.Until(() => client.Connects == 1 && client.Client.Connected));
 
             Assert.True(client.Client.SendText("文字;"));
-            Assert.True(Wait.Until(() => server.Text == "文字;"));
+            Assert.True(TestHelpers.Until(() => server.Text == "文字;"));
             Assert.True(client.Client.SendData(new byte[] { 0x41, 0x42, 0x3B }));
-            Assert.True(Wait.Until(() => server.Text == "文字;AB;"));
+            Assert.True(TestHelpers.Until(() => server.Text == "文字;AB;"));
             Assert.True(client.Client.SendFile(TempFile("file")));
-            Assert.True(Wait.Until(() => server.Text == "文字;AB;file"));
+            Assert.True(TestHelpers.Until(() => server.Text == "文字;AB;file"));
 
             server.Server.DeActive();
         }
@@ -134,14 +134,14 @@ namespace HandyModule.Tests
         [Fact]
         public void ClientDisconnectIsRaisedOnceOnTheServer()
         {
-            var server = new ServerProbe(Wait.FreePort());
+            var server = new ServerProbe(TestHelpers.FreePort());
             server.Server.Active();
             var client = new ClientProbe(server.Server.Port);
             client.Client.Connect();
-            Assert.True(Wait.Until(() => server.Server.ActiveConnections == 1));
+            Assert.True(TestHelpers.Until(() => server.Server.ActiveConnections == 1));
 
             Assert.True(client.Client.Disconnect());
-            Assert.True(Wait.Until(() => server.Disconnects == 1));
+            Assert.True(TestHelpers.Until(() => server.Disconnects == 1));
             Thread.Sleep(300);
             Assert.Equal(1, server.Disconnects);
             Assert.Equal(0, server.EmptyReceives);
@@ -153,12 +153,12 @@ namespace HandyModule.Tests
         [Fact]
         public void ConnectWhereNothingListensFails()
         {
-            var client = new ClientProbe(Wait.FreePort());
+            var client = new ClientProbe(TestHelpers.FreePort());
             Assert.False(client.Client.SendText("early"));
             Assert.Equal(1, client.Messages);
 
             Assert.False(client.Client.Connect());
-            Assert.True(Wait.Until(() => client.Messages == 2));
+            Assert.True(TestHelpers.Until(() => client.Messages == 2));
             Assert.Equal(0, client.Connects);
             Assert.False(client.Client.Connected);
         }

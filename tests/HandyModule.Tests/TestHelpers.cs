@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace HandyModule.Tests
 {
-    internal static class Wait
+    internal static class TestHelpers
     {
         /// <summary>
         /// Polls until the condition holds or five seconds pass; gives the last value.
@@ -23,6 +24,14 @@ namespace HandyModule.Tests
                 Thread.Sleep(20);
             }
             return true;
+        }
+
+        /// <summary>
+        /// A private field of a form, such as one of its buttons, to drive it as a user would.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         /// <summary>

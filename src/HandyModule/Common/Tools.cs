@@ -5,7 +5,7 @@ namespace HandyModule.Common
     /// <summary>
     /// 工具方法
     /// </summary>
-    public static class Tools
+    internal static class Tools
     {
         /// <summary>
         /// 读取文件为字节数组

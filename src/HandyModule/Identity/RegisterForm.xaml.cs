@@ -70,6 +70,7 @@ namespace HandyModule.Identity
 
                 string licPath = Path.Combine(Directory.GetCurrentDirectory(), "Config", Consts.LicName);
                 content = JsonConvert.SerializeObject(new List<LicInfo>() { licInfo });
+                Directory.CreateDirectory(Path.GetDirectoryName(licPath));
                 File.WriteAllText(licPath, content);
 
                 this.DialogResult = true;

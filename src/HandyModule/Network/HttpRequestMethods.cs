@@ -11,7 +11,7 @@ namespace HandyModule.Network
     /// <summary>
     /// Plain HTTP requests with a timeout (ms) and headers, returning the reply's text.
     /// </summary>
-    public static class HttpRequestMethods
+    internal static class HttpRequestMethods
     {
         /// <summary>
         /// Posts form fields, URL-encoded.

@@ -5,7 +5,7 @@ namespace HandyModule.Network
     /// <summary>
     /// Reads a JSON reply.
     /// </summary>
-    public static class JsonHelper
+    internal static class JsonHelper
     {
         /// <summary>
         /// The text of the key's value in a JSON object reply; empty when the key is absent.

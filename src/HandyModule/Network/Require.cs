@@ -3,7 +3,7 @@ namespace HandyModule.Network
     /// <summary>
     /// 请求要求
     /// </summary>
-    public static class Require
+    internal static class Require
     {
         /// <summary>
         /// Content-Type of the signed form posts.

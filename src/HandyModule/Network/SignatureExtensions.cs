@@ -8,7 +8,7 @@ namespace HandyModule.Network
     /// <summary>
     /// 请求签名: the Content-MD5, Date and Authorization headers of a signed request.
     /// </summary>
-    public static class SignatureExtensions
+    internal static class SignatureExtensions
     {
         /// <summary>
         /// The appSettings key of the application's secret, which signs the requests. It is set in

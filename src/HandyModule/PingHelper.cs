@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Net.NetworkInformation;
 using System.Net;
+using System.Net.Sockets;
 
 namespace HandyModule
 {
@@ -52,8 +53,9 @@ namespace HandyModule
             if (ipAddress == null)
             {
                 // A name that is not an IP literal is resolved through DNS, and the first address
-                // returned is used.
-                ipAddress = Dns.GetHostAddresses(hostAddress)?.First<IPAddress>() ?? null;
+                // returned is used; a name that does not resolve gives null.
+                try { ipAddress = Dns.GetHostAddresses(hostAddress)?.FirstOrDefault<IPAddress>(); }
+                catch (SocketException) { }
             }
 
             return ipAddress;

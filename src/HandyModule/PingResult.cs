@@ -88,9 +88,9 @@ namespace HandyModule
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // True only when every reply succeeded. An empty list gives true and a null list
-                // gives false.
-                return this.PingReplyList?.All(x => x.Status == IPStatus.Success) ?? false;
+                // True only when there are replies and every one succeeded. An empty or a null
+                // list gives false.
+                return this.PingReplyList?.Count > 0 && this.PingReplyList.All(x => x.Status == IPStatus.Success);
             }
         }
 

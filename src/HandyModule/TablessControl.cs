@@ -20,6 +20,9 @@ namespace HandyModule
             }
         }
 
+        // The page fills the whole control, where no message 4904 comes (Mono).
+        public override Rectangle DisplayRectangle => ClientRectangle;
+
         public TablessControl()
         {
             Appearance = TabAppearance.FlatButtons;

@@ -39,6 +39,8 @@ namespace HandyModule.Tests
                 form.Show();
                 tabs.SelectedIndex = 1;
                 Assert.Equal("second", tabs.SelectedTab.Text);
+                // No tab headers: the page fills the control.
+                Assert.Equal(tabs.ClientRectangle, tabs.SelectedTab.Bounds);
                 Assert.Equal(TabAppearance.FlatButtons, tabs.Appearance);
             }
         }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Net.NetworkInformation;
 using HandyModule;
 using Xunit;
 
@@ -19,6 +21,22 @@ namespace HandyModule.Tests
         public void HostWithPortIsTakenAsTheAddress()
         {
             Assert.Equal("127.0.0.1", PingHelper.GetIpFromHost("127.0.0.1:8080").ToString());
+        }
+
+        [Fact]
+        public void NameThatDoesNotResolveGivesAFailedResult()
+        {
+            Assert.Null(PingHelper.GetIpFromHost("no-such-host.invalid"));
+            Assert.False(PingHelper.PingHost("no-such-host.invalid").Status);
+        }
+
+        [Fact]
+        public void ResultWithNoReplyIsNoSuccess()
+        {
+            var result = new PingResult();
+            typeof(PingResult).GetProperty("PingReplyList").SetValue(result, new List<PingReply>());
+            Assert.False(result.Status);
+            Assert.StartsWith("Error : ", result.ToString());
         }
     }
 }

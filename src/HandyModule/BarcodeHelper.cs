@@ -310,9 +310,10 @@ namespace HandyModule
         {
             try
             {
-                // The requested width x width sets the encoder's target size. The output is then
-                // cropped to the symbol, so its size follows the content.
-                var bitMatrix = new ZXing.PDF417.PDF417Writer().encode(content, ZXing.BarcodeFormat.PDF_417, width, width, null);
+                // The encoder's target is width wide and a third of it high, the shape of the
+                // symbol (a square target of 100 fits no short text). The output is then cropped
+                // to the symbol, so its size follows the content.
+                var bitMatrix = new ZXing.PDF417.PDF417Writer().encode(content, ZXing.BarcodeFormat.PDF_417, width, width / 3, null);
                 var rectangle = bitMatrix.getEnclosingRectangle();
                 if (rectangle == null) { return null; }
                 // Example: a 90 x 30 symbol with the default margin 5 gives a 100 x 40 bitmap.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
@@ -61,7 +62,7 @@ namespace HandyModule
         /// <summary>
         /// Decodes with the client's options (a new DecodingOptions while none are set): a
         /// DecodingType with no flag leaves BarcodeHelper its default formats, and a DecodingNumber
-        /// above 1 asks for several codes. Null when nothing is found.
+        /// above 1 asks for several codes, giving at most that many. Null when nothing is found.
         /// </summary>
         string[] DecodeImage(Bitmap bmp, Rectangle rectangle)
         {
@@ -71,7 +72,7 @@ namespace HandyModule
             List<string> texts = current.DecodingType == 0
                 ? BarcodeHelper.Decoding(target, multiple: multiple)
                 : BarcodeHelper.Decoding(target, current.DecodingType, multiple);
-            return texts?.ToArray();
+            return texts?.Take(current.DecodingNumber).ToArray();
         }
         #endregion
     }

@@ -32,7 +32,7 @@ namespace HandyModule.Tests
                 Tuple.Create(BarcodeHelper.Found_QR_CODE("QR logo", new Bitmap(10, 10)), DecodingType.QRCode, "QR logo"),
                 Tuple.Create(BarcodeHelper.Found_DATA_MATRIX("DM-1"), DecodingType.DataMatrix, "DM-1"),
                 Tuple.Create(BarcodeHelper.Found_Barcode_DM("DM-2"), DecodingType.DataMatrix, "DM-2"),
-                Tuple.Create(BarcodeHelper.Found_PDF_417("PDF417 text", 300), DecodingType.PDF417, "PDF417 text"),
+                Tuple.Create(BarcodeHelper.Found_PDF_417("Lot 77 / Kho B"), DecodingType.PDF417, "Lot 77 / Kho B"),
                 Tuple.Create(BarcodeHelper.Found_AZTEC("Aztec"), DecodingType.AZTEC, "Aztec"),
                 Tuple.Create(BarcodeHelper.Found_CODE_128("C128-x"), DecodingType.Code128, "C128-x"),
                 Tuple.Create(BarcodeHelper.Found_CODE_39("C39"), DecodingType.Code39, "C39"),

@@ -50,29 +50,61 @@ namespace HandyModule.Tests
             Assert.Null(client.DecodingData(blank));
         }
 
-        [Fact]
-        public void SettingsDialogOkAppliesTheGridsOptions()
+        /// <summary>
+        /// Opens the settings dialog, sets the options its grid shows, as the grid's editors do,
+        /// and clicks OK.
+        /// </summary>
+        private static void SetInDialog(DecodingClient client, System.Action<DecodingOptions> set)
         {
-            var client = new DecodingClient(Path.GetTempPath(), "test");
-            DecodingOptions shown = null;
+            bool shown = false;
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 var dialog = Application.OpenForms.OfType<DecodingSettings>().FirstOrDefault();
                 if (dialog == null || !dialog.Visible) return;
                 timer.Stop();
-                // What the grid's DecodingType editor does: set the option on the object it shows.
-                shown = (DecodingOptions)TestHelpers.Field<PropertyGrid>(dialog, "optionsGrid").SelectedObject;
-                shown.DecodingType = DecodingType.QRCode;
-                shown.DecodingNumber = 2;
+                set((DecodingOptions)TestHelpers.Field<PropertyGrid>(dialog, "optionsGrid").SelectedObject);
+                shown = true;
                 TestHelpers.Field<Button>(dialog, "OKButton").PerformClick();
             };
             timer.Start();
             client.Settings();
+            Assert.True(shown);
+        }
 
-            Assert.NotNull(shown);
+        [Fact]
+        public void SettingsDialogOkAppliesTheGridsOptions()
+        {
+            var client = new DecodingClient(Path.GetTempPath(), "test");
+            SetInDialog(client, shown =>
+            {
+                shown.DecodingType = DecodingType.QRCode;
+                shown.DecodingNumber = 2;
+            });
+
             string[] texts = client.DecodingData(TwoCodes());
             Assert.Equal(new[] { "QR-42" }, texts);
+        }
+
+        [Fact]
+        public void GivesAtMostDecodingNumberCodes()
+        {
+            var client = new DecodingClient(Path.GetTempPath(), "test");
+            SetInDialog(client, shown =>
+            {
+                shown.DecodingType = DecodingType.QRCode | DecodingType.Code128 | DecodingType.EAN13;
+                shown.DecodingNumber = 2;
+            });
+            // Three codes on the page.
+            var page = new Bitmap(640, 400);
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                g.Clear(Color.White);
+                g.DrawImage(TwoCodes(), 0, 0);
+                g.DrawImage(BarcodeHelper.Found_EAN_13("590123412345"), 360, 270);
+            }
+
+            Assert.Equal(2, client.DecodingData(page).Length);
         }
     }
 }

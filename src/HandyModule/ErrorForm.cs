@@ -148,6 +148,7 @@ namespace HandyModule
                         reportLogPath = crashLogPath;
                         Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 Copy From:" + logReservePath);
                         Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 Copy To:" + crashLogPath);
+                        Directory.CreateDirectory(Path.GetDirectoryName(crashLogPath));
                         // No overwrite. An existing target throws, and only this reserve file is
                         // skipped.
                         File.Copy(logReservePath, crashLogPath);
@@ -158,8 +159,8 @@ namespace HandyModule
                     }
                 }
                 // Holds the last reserve target, or the current log file when LogReservePaths is
-                // empty.
-                File.Copy(reportLogPath, directoryInfo.FullName + "\\" + Path.GetFileName(reportLogPath));
+                // empty; that may be logPath, whose copy it replaces.
+                File.Copy(reportLogPath, directoryInfo.FullName + "\\" + Path.GetFileName(reportLogPath), true);
                 if (Logger.Logging)
                 {
                     Logger.Instance.Log("Open JIRA Reserve Log Paths Counts:" + Logger.Instance.LogReservePaths.Count);

@@ -99,5 +99,48 @@ namespace HandyModule.Tests
             Assert.Equal("log text", File.ReadAllText(Path.Combine(reportPath, Path.GetFileName(logPath))));
             Assert.True(File.Exists(Path.Combine(reportPath, Path.GetFileName(Logger.Instance.FilePath))));
         }
+
+        [Fact]
+        public void ReportBugFromErrorBoxGeneratesTheReport()
+        {
+            // Report bug in ErrorBox's dialog, then close the information box and the dialog,
+            // noting what the box said.
+            string said = null;
+            bool clicked = false;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                ErrorForm dialog = Application.OpenForms.OfType<ErrorForm>().FirstOrDefault(f => f.Visible);
+                if (box != null)
+                {
+                    said = TestHelpers.Field<string>(box, "msgbox_text");
+                    box.Close();
+                    dialog.Close();
+                }
+                else if (dialog != null && !clicked)
+                {
+                    clicked = true;
+                    dialog.BeginInvoke((Action)TestHelpers.Field<Button>(dialog, "buttonReportBug").PerformClick);
+                }
+            };
+            timer.Start();
+            Logger.Instance.Log("before the report");
+            ErrorBox.Show("Title", "Open folder failed", null);
+            Assert.StartsWith("Failure report generated to:", said);
+
+            // With a reserve log, it is copied into CrashLog beside the log, and into the report.
+            string run = Guid.NewGuid().ToString("N");
+            string reserve = Path.Combine(Path.GetTempPath(), run + ".errlog");
+            File.WriteAllText(reserve, "reserve text");
+            Logger.Instance.LogReservePaths.Add(reserve);
+            said = null;
+            clicked = false;
+            try { ErrorBox.Show("Title", "Open folder failed", null); }
+            finally { Logger.Instance.LogReservePaths.Clear(); timer.Stop(); }
+            Assert.StartsWith("Failure report generated to:", said);
+            string report = Path.Combine(SystemEnvironment.DebugLogFolderPath, "BugReport", run + ".physicslog");
+            Assert.Equal("reserve text", File.ReadAllText(report));
+        }
     }
 }

@@ -357,7 +357,6 @@ namespace HandyModule
                     {
                     }
                 }
-                else { sts = false; }
             }
 
             // The id is reset so a later call does not reuse it.

@@ -210,8 +210,15 @@ namespace HandyModule
 				// 开启客户端异步接收
 				cS.socket.BeginReceive(cS.buffer, 0, cS.buffer.Length, SocketFlags.None, new AsyncCallback(OnDataReceived), (ReceiveState)asyn.AsyncState);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				// A client whose link failed is dropped as at a normal disconnect; one closed here
+				// (CloseConnection, DeActive) is removed by its closer.
+				if (!(ex is ObjectDisposedException))
+				{
+					cS.socket.Close();
+					clientArrayList.Remove(cS.socket);
+				}
 				// 抛出断开连接事件 (the socket may be closed already, so its end point is the one
 				// kept at connect)
 				OnDisconnectEvent(this, new SocketMessagedEventArgs(cS.endPoint, "OnDataReceived"));

@@ -47,8 +47,9 @@ namespace HandyModule.Tests
             DeviceClient client = ConnectTo(listener, received, out Socket peer);
             Assert.True(client.Connected);
 
-            client.SendMethod("ABC");
-            client.SendMethod(new byte[] { 1, 2, 3 });
+            // A command that awaits no reply gives whether it was sent.
+            Assert.True(client.SendMethod("ABC"));
+            Assert.True(client.SendMethod(new byte[] { 1, 2, 3 }));
             Assert.Equal(new byte[] { 0x41, 0x42, 0x43, 1, 2, 3 }, Read(peer, 6));
 
             peer.Send(Encoding.ASCII.GetBytes("OK"));

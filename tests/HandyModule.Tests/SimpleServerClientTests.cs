@@ -151,6 +151,31 @@ namespace HandyModule.Tests
         }
 
         [Fact]
+        public void ClientsThatAbortAreDroppedAndTheOthersStillGetText()
+        {
+            var server = new ServerProbe(TestHelpers.FreePort());
+            server.Server.Active();
+            var live = new ClientProbe(server.Server.Port);
+            live.Client.Connect();
+            Assert.True(TestHelpers.Until(() => server.Server.ActiveConnections == 1));
+
+            // A reset reaches the server in more than one way, so several clients abort.
+            for (int i = 1; i <= 5; i++)
+            {
+                var aborting = new System.Net.Sockets.TcpClient("127.0.0.1", server.Server.Port);
+                Assert.True(TestHelpers.Until(() => server.Server.ActiveConnections == 2));
+                aborting.LingerState = new System.Net.Sockets.LingerOption(true, 0);
+                aborting.Close();
+                Assert.True(TestHelpers.Until(() => server.Disconnects == i && server.Server.ActiveConnections == 1));
+            }
+            Assert.True(server.Server.SendText("to all;"));
+            Assert.True(TestHelpers.Until(() => live.Text == "to all;"));
+            Assert.Equal(5, server.Disconnects);
+
+            server.Server.DeActive();
+        }
+
+        [Fact]
         public void ConnectWhereNothingListensFails()
         {
             var client = new ClientProbe(TestHelpers.FreePort());

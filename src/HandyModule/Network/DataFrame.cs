@@ -24,7 +24,7 @@ namespace HandyModule.Network
         {
             DataBuffer = buffer;
             DataHeader = DataFrameHeader.Parse(buffer);
-            if (DataHeader == null || DataHeader.ContentLength < 0 || buffer.Length < DataFrameHeader.Size + DataHeader.ContentLength + 1)
+            if (DataHeader == null || DataHeader.ContentLength < 0 || buffer.Length - DataFrameHeader.Size - 1 < DataHeader.ContentLength)
             {
                 return;
             }

@@ -40,6 +40,66 @@ public static class MVSDK
     }
 
     /// <summary>
+    /// The size of the camera's largest frame.
+    /// </summary>
+    public static int CameraGetMaxImageSize(int hCamera, out int width, out int height)
+    {
+        width = 0;
+        height = 0;
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    /// <summary>
+    /// Starts the camera's frames.
+    /// </summary>
+    public static int CameraPlay(int hCamera)
+    {
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    /// <summary>
+    /// Pauses the camera's frames.
+    /// </summary>
+    public static int CameraPause(int hCamera)
+    {
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    /// <summary>
+    /// Sends a software trigger: the camera takes one frame.
+    /// </summary>
+    public static int CameraSoftTrigger(int hCamera)
+    {
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    /// <summary>
+    /// Waits up to timeout ms for the next frame; its raw buffer stays the SDK's until
+    /// CameraReleaseImageBuffer.
+    /// </summary>
+    public static int CameraGetImageBuffer(int hCamera, out int width, out int height, out IntPtr rawBuffer, uint timeout)
+    {
+        width = 0;
+        height = 0;
+        rawBuffer = IntPtr.Zero;
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    /// <summary>
+    /// Converts a raw frame into 32-bit BGR pixels (the fourth byte unused), rows of width * 4
+    /// bytes.
+    /// </summary>
+    public static int CameraImageProcess(int hCamera, IntPtr rawBuffer, IntPtr outBuffer, int width, int height)
+    {
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    public static int CameraReleaseImageBuffer(int hCamera, IntPtr rawBuffer)
+    {
+        return CAMERA_STATUS_NOT_INITIALIZED;
+    }
+
+    /// <summary>
     /// 0 continuous, 1 software trigger, 2 hardware trigger.
     /// </summary>
     public static int CameraSetTriggerMode(int hCamera, int mode)

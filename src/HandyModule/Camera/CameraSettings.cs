@@ -76,8 +76,12 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CameraSettings_VisibleChanged(object sender, EventArgs e)
 		{
-			// Hiding or showing the form detaches the grid and stops the timer, so no edits reach
-			// the client after that.
+			// Hiding the form detaches the grid and stops the timer, so no edits reach the client
+			// after that; showing it keeps what Load set.
+			if (base.Visible)
+			{
+				return;
+			}
 			this.propertyGrid.SelectedObject = null;
 			this.timerStatus.Enabled = false;
 			this.propertyGrid.Refresh();

@@ -305,10 +305,6 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void OptionSettings()
 		{
-			if (base.camera == null)
-			{
-				return;
-			}
 			CameraSelect cameraSelect = new CameraSelect(base.cameraName);
 			if (cameraSelect.ShowDialog() == true)
 			{

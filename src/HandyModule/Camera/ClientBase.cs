@@ -29,7 +29,8 @@ namespace HandyModule.Camera
 		internal readonly Stopwatch elapsedWatch;
 
 		/// <summary>
-		/// This field may be null. Subclass operations check it and return false or do nothing.
+		/// This field may be null. Subclass operations check it and return false or do nothing,
+		/// but OptionSettings, which gives the client its camera.
 		/// </summary>
 		internal CameraBase camera;
 

@@ -1,5 +1,7 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -167,9 +169,33 @@ namespace HandyModule.Camera
 			}
 		}
 
+		/// <summary>
+		/// Takes the camera's frames until m_bExitCaptureThread is set: each is converted into
+		/// m_ImageBuffer, the SDK's buffer released, and a copy handed on as a Bitmap.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void CaptureThreadProc()
 		{
+			while (!this.m_bExitCaptureThread)
+			{
+				// Waits up to 500 ms for a frame, so the exit flag is seen soon after it is set.
+				if (MVSDK.CameraGetImageBuffer(this.m_hCamera, out int width, out int height, out IntPtr rawBuffer, 500) != MVSDK.CAMERA_STATUS_SUCCESS)
+				{
+					continue;
+				}
+				int status = MVSDK.CameraImageProcess(this.m_hCamera, rawBuffer, this.m_ImageBuffer, width, height);
+				MVSDK.CameraReleaseImageBuffer(this.m_hCamera, rawBuffer);
+				if (status != MVSDK.CAMERA_STATUS_SUCCESS)
+				{
+					continue;
+				}
+				// m_ImageBuffer is reused for the next frame, so the Bitmap handed on is a copy.
+				using (Bitmap frame = new Bitmap(width, height, width * 4, PixelFormat.Format32bppRgb, this.m_ImageBuffer))
+				{
+					this.ImageReceivedMethod(new Bitmap(frame));
+				}
+				this.m_iDisplayedFrames++;
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -185,12 +211,12 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Open(CameraInfo camera)
 		{
-			// The settings page and connection are opened only when the base Open returns false.
-			// This method returns true either way.
+			// The settings page and connection are opened only when the base Open returns false,
+			// and the result is then whether the connection succeeded.
 			if (base.Open(camera) == false)
 			{
 				this.Setting();
-				this.Connection();
+				return this.Connection();
 			}
 			return true;
 		}
@@ -211,13 +237,13 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Start()
 		{
-			return true;
+			return MVSDK.CameraPlay(this.m_hCamera) == MVSDK.CAMERA_STATUS_SUCCESS;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Stop()
 		{
-			return true;
+			return MVSDK.CameraPause(this.m_hCamera) == MVSDK.CAMERA_STATUS_SUCCESS;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -248,12 +274,13 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SoftTrigger()
 		{
-			return true;
+			return MVSDK.CameraSoftTrigger(this.m_hCamera) == MVSDK.CAMERA_STATUS_SUCCESS;
 		}
 
 		/// <summary>
-		/// Opens the camera of the serial number that Open kept; a failure is reported with the
-		/// SDK's status and leaves no handle.
+		/// Opens the camera of the serial number that Open kept, makes the image buffer for its
+		/// largest frame and starts the capture thread; a failure is reported with the SDK's
+		/// status and leaves no handle.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected bool Connection()
@@ -266,6 +293,11 @@ namespace HandyModule.Camera
 				return false;
 			}
 			this.UpdateCameraParameters();
+			MVSDK.CameraGetMaxImageSize(this.m_hCamera, out int maxWidth, out int maxHeight);
+			this.m_ImageBuffer = Marshal.AllocHGlobal(maxWidth * maxHeight * 4);
+			this.m_bExitCaptureThread = false;
+			this.m_tCaptureThread = new Thread(this.CaptureThreadProc) { IsBackground = true };
+			this.m_tCaptureThread.Start();
 			this.StatusChangedMethod(status, "相机已连接");
 			return true;
 		}
@@ -273,6 +305,13 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected void Disconnection()
 		{
+			// The capture thread ends before the camera it reads is uninitialised.
+			if (this.m_tCaptureThread != null)
+			{
+				this.m_bExitCaptureThread = true;
+				this.m_tCaptureThread.Join();
+				this.m_tCaptureThread = null;
+			}
 			if (this.m_hCamera != -1)
 			{
 				MVSDK.CameraUnInit(this.m_hCamera);

@@ -12,11 +12,9 @@ namespace HandyModule
             this.infoLabel = new Label();
             this.logoPictureBox = new PictureBox();
             this.optionsGrid = new PropertyGrid();
-            this.pathTextBox = new TextBox();
             this.OKButton = new Button();
             this.CloseButton = new Button();
             this.ResetButton = new Button();
-            this.BrowseButton = new Button();
             this.contentPanel.SuspendLayout();
             this.SuspendLayout();
             // contentPanel
@@ -40,13 +38,6 @@ namespace HandyModule
             // optionsGrid
             this.optionsGrid.Location = new Point(8, 64);
             this.optionsGrid.Size = new Size(368, 320);
-            // pathTextBox
-            this.pathTextBox.Location = new Point(8, 392);
-            this.pathTextBox.Size = new Size(280, 23);
-            // BrowseButton
-            this.BrowseButton.Location = new Point(296, 391);
-            this.BrowseButton.Size = new Size(80, 25);
-            this.BrowseButton.Text = "浏览";
             // ResetButton
             this.ResetButton.Location = new Point(8, 428);
             this.ResetButton.Size = new Size(80, 28);
@@ -63,8 +54,6 @@ namespace HandyModule
             this.ClientSize = new Size(384, 464);
             this.Controls.Add(this.contentPanel);
             this.Controls.Add(this.optionsGrid);
-            this.Controls.Add(this.pathTextBox);
-            this.Controls.Add(this.BrowseButton);
             this.Controls.Add(this.ResetButton);
             this.Controls.Add(this.OKButton);
             this.Controls.Add(this.CloseButton);

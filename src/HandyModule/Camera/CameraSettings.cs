@@ -47,11 +47,13 @@ namespace HandyModule.Camera
 			{
 			case EventTypeEnum.TriggerSingle:
 			case EventTypeEnum.TriggerMultiple:
-				// Frames are counted only while the status timer runs, which is from Load until
-				// the form is hidden.
+				// Frames are counted and shown in the preview only while the status timer runs,
+				// which is from Load until the form is hidden; the frame comes on the camera's
+				// capture thread, so the preview is set on the form's own thread.
 				if (this.timerStatus.Enabled)
 				{
 					this.frameRate.IncreaseFrameNum();
+					base.BeginInvoke(new Action(() => this.pictureBoxPreview.Image = e.Image));
 				}
 				break;
 			}
@@ -137,6 +139,7 @@ namespace HandyModule.Camera
 			this.buttonClose.Location = new Point(216, 328);
 			this.buttonClose.Size = new global::System.Drawing.Size(152, 40);
 			this.buttonClose.Text = "关闭设置";
+			this.buttonClose.DialogResult = global::System.Windows.Forms.DialogResult.Cancel;
 			this.propertyGrid.HelpVisible = false;
 			this.propertyGrid.Location = new Point(384, 8);
 			this.propertyGrid.Size = new global::System.Drawing.Size(344, 360);

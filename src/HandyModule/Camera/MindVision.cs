@@ -294,6 +294,8 @@ namespace HandyModule.Camera
 			}
 			this.UpdateCameraParameters();
 			MVSDK.CameraGetMaxImageSize(this.m_hCamera, out int maxWidth, out int maxHeight);
+			base.Width = maxWidth;
+			base.Height = maxHeight;
 			this.m_ImageBuffer = Marshal.AllocHGlobal(maxWidth * maxHeight * 4);
 			this.m_bExitCaptureThread = false;
 			this.m_tCaptureThread = new Thread(this.CaptureThreadProc) { IsBackground = true };

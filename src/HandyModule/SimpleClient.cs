@@ -10,8 +10,7 @@ namespace HandyModule
 	#region SimpleClient
 
 	/// <summary>
-	/// Client for one TCP endpoint. Events are raised without null checks, so every event used on a
-	/// path must have a handler attached or that path throws.
+	/// Client for one TCP endpoint. An event with no handler attached is skipped.
 	/// </summary>
 	public class SimpleClient
 	{
@@ -90,8 +89,8 @@ namespace HandyModule
 			// 判断如果是重新连接
 			if (is_reconnection)
 			{
-				// 如果为空
-				if (t_reconnect == null)
+				// 如果为空 (or ended: a thread is started only once)
+				if (t_reconnect == null || !t_reconnect.IsAlive)
 					// 开启重新连接
 					t_reconnect = new Thread(Reconnect);
 			}
@@ -101,7 +100,8 @@ namespace HandyModule
 				// 停止重新连接
 				t_reconnect.Abort();
 
-			// 实例化clientSocket
+			// 实例化clientSocket (the previous one is released)
+			clientSocket?.Close();
 			clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
 			// BeginConnect only starts the connect: the wait below takes its outcome, and
@@ -115,7 +115,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "Connect"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "Connect"));
 				// Returning false here lets Reconnect wait 5 seconds before the next attempt.
 				return false;
 			}
@@ -124,13 +124,12 @@ namespace HandyModule
 			connecting.AsyncWaitHandle.WaitOne();
 			if (!clientSocket.Connected)
 				return false;
-			// 判断是否为重新连接
-			if (is_reconnection)
+			// 判断是否为重新连接 (called from the running reconnect thread, it is not started
+			// again)
+			if (is_reconnection && t_reconnect.ThreadState == ThreadState.Unstarted)
 				// 开启重新连接
 				this.t_reconnect.Start();
 
-			// When IsReconnection is set, the reconnect thread is started once, after the first
-			// successful call; a second Start on the same thread throws.
 			return true;
 		}
 
@@ -184,13 +183,14 @@ namespace HandyModule
 			}
 			catch (Exception ex)
 			{
-				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "Disconnect Exception"));
+				// 抛出异常 (a socket that is not connected is still released)
+				clientSocket?.Close();
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "Disconnect Exception"));
 				return false;
 			}
 
 			// 抛出断开连接成功事件
-			this.OnDisconnectEvent(this, new SocketMessagedEventArgs("Disconnect Successfully!", "Disconnect"));
+			this.OnDisconnectEvent?.Invoke(this, new SocketMessagedEventArgs("Disconnect Successfully!", "Disconnect"));
 			return true;
 		}
 
@@ -205,7 +205,7 @@ namespace HandyModule
 				clientSocket.EndConnect(asyn);
 
 				// 抛出已连接成功事件
-				this.OnConnectEvent(this, new SocketMessagedEventArgs("Connect success!", "OnConnected"));
+				this.OnConnectEvent?.Invoke(this, new SocketMessagedEventArgs("Connect success!", "OnConnected"));
 				
 				// 开启接收数据的异步连接
 				clientSocket.BeginReceive(sendBytes, 0, sendBytes.Length, SocketFlags.None, new AsyncCallback(OnReceived), clientSocket);
@@ -213,7 +213,7 @@ namespace HandyModule
 			catch (Exception asyncException)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(asyncException.Message, "OnConnected Exception"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(asyncException.Message, "OnConnected Exception"));
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace HandyModule
 				// stops.
 				if (reviceCount == 0)
 				{
-					this.OnDisconnectEvent(this, new SocketMessagedEventArgs("Disconnected by the remote host!", "OnReceived"));
+					this.OnDisconnectEvent?.Invoke(this, new SocketMessagedEventArgs("Disconnected by the remote host!", "OnReceived"));
 					return;
 				}
 
@@ -240,7 +240,7 @@ namespace HandyModule
 				Buffer.BlockCopy(sendBytes, 0, data, 0, data.Length);
 
 				// 抛出收到数据事件
-				this.OnReceivedEvent(this, new SocketReceivedEventArgs(data, "Received"));
+				this.OnReceivedEvent?.Invoke(this, new SocketReceivedEventArgs(data, "Received"));
 
 				// 清除缓存数据
 				for (int i = 0; i < reviceCount; i++)
@@ -252,7 +252,7 @@ namespace HandyModule
 			catch (Exception asyncException)
 			{
 				// 抛出异常
-				this.OnMessagedEvent(this, new MessageEventArgs(asyncException.Message, "OnReceived"));
+				this.OnMessagedEvent?.Invoke(this, new MessageEventArgs(asyncException.Message, "OnReceived"));
 			}
 		}
 
@@ -264,7 +264,7 @@ namespace HandyModule
 			if (clientSocket == null || clientSocket.Connected == false)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs("Client connection is terminated!", "Error"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs("Client connection is terminated!", "Error"));
 				// 断开连接
 				return false;
 			}
@@ -275,12 +275,12 @@ namespace HandyModule
 				clientSocket.BeginSend(data, 0, data.Length, SocketFlags.None, new AsyncCallback(OnDataSent), clientSocket);
 
 				// 抛出数据发送成功事件
-				OnSendDataEvent(this, new SocketMessagedEventArgs(data, "SendData"));
+				OnSendDataEvent?.Invoke(this, new SocketMessagedEventArgs(data, "SendData"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendData"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendData"));
 				return false;
 			}
 
@@ -293,7 +293,7 @@ namespace HandyModule
 			if (clientSocket == null || clientSocket.Connected == false)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs("Client connection is terminated!", "SendText"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs("Client connection is terminated!", "SendText"));
 				// 断开连接
 				return false;
 			}
@@ -304,12 +304,12 @@ namespace HandyModule
 				// 发送字符串
 				clientSocket.BeginSend(System.Text.Encoding.UTF8.GetBytes(text), 0, System.Text.Encoding.UTF8.GetByteCount(text), SocketFlags.None, new AsyncCallback(OnDataSent), clientSocket);
 				// 抛出数据发送成功事件
-				OnSendTextEvent(this, new SocketMessagedEventArgs(text, "SendText"));
+				OnSendTextEvent?.Invoke(this, new SocketMessagedEventArgs(text, "SendText"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendText"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendText"));
 				return false;
 			}
 
@@ -324,7 +324,7 @@ namespace HandyModule
 			try
 			{
 				// 打开文件连接
-				FileStream sr = new FileStream(fileName, FileMode.Open);
+				FileStream sr = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				// 读取文件中的内容
 				byte[] data = new byte[sr.Length];
@@ -335,16 +335,17 @@ namespace HandyModule
 				// 关闭文件
 				sr.Close();
 
-				// 发送数据
-				SendData(data);
+				// 发送数据 (a failed send is reported by SendData and gives false)
+				if (!SendData(data))
+					return false;
 
 				// 抛出发送文件成功事件
-				OnSendFileEvent(this, new SocketMessagedEventArgs(data, "SendFile"));
+				OnSendFileEvent?.Invoke(this, new SocketMessagedEventArgs(data, "SendFile"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendFile"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendFile"));
 				return false;
 			}
 
@@ -352,18 +353,15 @@ namespace HandyModule
 		}
 
 		/// <summary>
-		/// Sends preString, the file bytes and posString as one block. The sizes come from the
-		/// string lengths, so this only matches the encoded bytes when each character encodes to
-		/// one byte.
+		/// Sends preString, the file bytes and posString as one block, the text in
+		/// Encoding.Default.
 		/// </summary>
 		public bool SendFile(string fileName, string preString, string posString)
 		{
-			// The return value of SendData is ignored, so a closed connection still reports the
-			// file as sent.
 			try
 			{
 				// 打开文件连接
-				FileStream sr = new FileStream(fileName, FileMode.Open);
+				FileStream sr = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				// 读取文件中的内容
 				byte[] vs = new byte[sr.Length];
@@ -375,23 +373,24 @@ namespace HandyModule
 				sr.Close();
 
 				// 填装数据
-				byte[] data = new byte[preString.Length + vs.Length + posString.Length];
-				// With a multi-byte character in preString, only the first preString.Length
-				// encoded bytes are copied.
-				Buffer.BlockCopy(System.Text.Encoding.Default.GetBytes(preString), 0, data, 0, preString.Length);
-				Buffer.BlockCopy(vs, 0, data, preString.Length, vs.Length);
-				Buffer.BlockCopy(System.Text.Encoding.Default.GetBytes(posString), 0, data, preString.Length + vs.Length, posString.Length);
+				byte[] pre = System.Text.Encoding.Default.GetBytes(preString);
+				byte[] pos = System.Text.Encoding.Default.GetBytes(posString);
+				byte[] data = new byte[pre.Length + vs.Length + pos.Length];
+				Buffer.BlockCopy(pre, 0, data, 0, pre.Length);
+				Buffer.BlockCopy(vs, 0, data, pre.Length, vs.Length);
+				Buffer.BlockCopy(pos, 0, data, pre.Length + vs.Length, pos.Length);
 
-				// 发送数据
-				SendData(data);
+				// 发送数据 (a failed send is reported by SendData and gives false)
+				if (!SendData(data))
+					return false;
 
 				// 抛出发送文件成功事件
-				OnSendFileEvent(this, new SocketMessagedEventArgs(vs, "SendFile"));
+				OnSendFileEvent?.Invoke(this, new SocketMessagedEventArgs(vs, "SendFile"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendFile"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendFile"));
 				return false;
 			}
 
@@ -409,7 +408,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "OnDataSent"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "OnDataSent"));
 			}
 		}
 

@@ -38,8 +38,8 @@ namespace HandyModule
 		// 私有字段
 
 
-		// 客户端链接数
-		readonly ArrayList clientArrayList = new ArrayList();
+		// 客户端链接数 (synchronized: the callbacks change it while the public methods read it)
+		readonly ArrayList clientArrayList = ArrayList.Synchronized(new ArrayList());
 		// 异步回调
 		AsyncCallback pfnCallBack;
 		// 工作Socket
@@ -103,7 +103,7 @@ namespace HandyModule
 				serverSocket.Listen(100);
 
 				// 抛出激活端口事件
-				OnListenEvent(serverSocket, new SocketMessagedEventArgs(endPoint, "Active"));
+				OnListenEvent?.Invoke(serverSocket, new SocketMessagedEventArgs(endPoint, "Active"));
 
 				// 开启异步监听
 				serverSocket.BeginAccept(new AsyncCallback(OnClientConnect), serverSocket);
@@ -111,7 +111,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "Active"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "Active"));
 				return false;
 			}
 
@@ -125,8 +125,8 @@ namespace HandyModule
 			{
 				// 接受异步连接
 				Socket clientSocket = ((Socket)async.AsyncState).EndAccept(async);
-				// The list is modified from thread-pool callbacks while public methods read it,
-				// without any lock.
+				// The loops over all clients take a copy of the list, so an Add here does not
+				// disturb them.
 				clientArrayList.Add(clientSocket);
 
 				// Only the connect event is guarded here, so a handler exception does not stop the
@@ -134,12 +134,12 @@ namespace HandyModule
 				try
 				{
 					// 抛出已连接事件
-					OnConnectEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, "OnClientConnect"));
+					OnConnectEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, "OnClientConnect"));
 				}
 				catch (Exception ex)
 				{
 					// 抛出异常
-					OnMessagedEvent(this, new MessageEventArgs(ex.Message, "OnClientConnect Exception"));
+					OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "OnClientConnect Exception"));
 				}
 
 				// 开启客户端异步接收
@@ -153,7 +153,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "OnClientConnect Exception"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "OnClientConnect Exception"));
 			}
 		}
 
@@ -170,14 +170,14 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "OnClientDisconnected Exception"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "OnClientDisconnected Exception"));
 			}
 
 			// 移除客户端连接
 			clientArrayList.Remove(clientSocket);
 
 			//抛出已断开事件
-			OnDisconnectEvent(this, new SocketMessagedEventArgs(remoteEndPoint, "OnClientDisconnected"));
+			OnDisconnectEvent?.Invoke(this, new SocketMessagedEventArgs(remoteEndPoint, "OnClientDisconnected"));
 		}
 
 		// 收到数据
@@ -201,7 +201,7 @@ namespace HandyModule
 				byte[] data = new byte[iRx];
 				Buffer.BlockCopy(cS.buffer, 0, data, 0, data.Length);
 
-				OnReceivedEvent(this, new SocketReceivedEventArgs(cS.socket.RemoteEndPoint, data, "OnDataReceived"));
+				OnReceivedEvent?.Invoke(this, new SocketReceivedEventArgs(cS.socket.RemoteEndPoint, data, "OnDataReceived"));
 
 				// 恢复数据
 				for (int i = 0; i < iRx; i++)
@@ -221,7 +221,7 @@ namespace HandyModule
 				}
 				// 抛出断开连接事件 (the socket may be closed already, so its end point is the one
 				// kept at connect)
-				OnDisconnectEvent(this, new SocketMessagedEventArgs(cS.endPoint, "OnDataReceived"));
+				OnDisconnectEvent?.Invoke(this, new SocketMessagedEventArgs(cS.endPoint, "OnDataReceived"));
 			}
 		}
 
@@ -230,38 +230,48 @@ namespace HandyModule
 		{
 			// 设置文字转换为数据
 			Byte[] byteDateLine = Encoding.UTF8.GetBytes(text.ToCharArray());
+			bool sent = true;
 
 			try
 			{
 				// Send blocks until each client has taken the bytes, so a slow client delays the
-				// ones after it.
-				foreach (Socket clientSocket in clientArrayList)
+				// ones after it; a client whose send fails is reported and the others still get
+				// the text.
+				foreach (Socket clientSocket in clientArrayList.ToArray())
 				{
 					if (clientSocket != null && clientSocket.Connected)
 					{
-						// 发送文字数据
-						clientSocket.Send(byteDateLine);
+						try
+						{
+							// 发送文字数据
+							clientSocket.Send(byteDateLine);
+						}
+						catch (Exception ex)
+						{
+							OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendTextToAll"));
+							sent = false;
+						}
 					}
 				}
 
 				// 抛出发送成功事件
-				foreach (Socket clientSocket in clientArrayList)
+				foreach (Socket clientSocket in clientArrayList.ToArray())
 				{
 					// The second loop raises one event per client that is still connected.
 					if (clientSocket != null && clientSocket.Connected)
 					{
-						OnSendTextEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, text, "SendTextToAll"));
+						OnSendTextEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, text, "SendTextToAll"));
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendTextToAll"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendTextToAll"));
 				return false;
 			}
 
-			return true;
+			return sent;
 		}
 
 		// 发送文字
@@ -280,13 +290,13 @@ namespace HandyModule
 					clientSocket.Send(byteDateLine);
 
 					// 抛出发送成功事件
-					OnSendTextEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, text, "SendText"));
+					OnSendTextEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, text, "SendText"));
 				}
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendText"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendText"));
 				return false;
 			}
 
@@ -301,8 +311,9 @@ namespace HandyModule
 			if (clientSocket.Connected == false)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(clientSocket.RemoteEndPoint + " connection is terminated!", "Error"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(clientSocket.RemoteEndPoint + " connection is terminated!", "Error"));
 				// 移除客户端连接
+				clientSocket.Close();
 				clientArrayList.RemoveAt(socketIndex);
 				// 此连接断开
 				return false;
@@ -313,12 +324,12 @@ namespace HandyModule
 				clientSocket.BeginSend(data, 0, data.Length, SocketFlags.None, new AsyncCallback(DataSent), clientSocket);
 
 				// 抛出成功异常
-				OnSendDataEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, data, "SendData"));
+				OnSendDataEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, data, "SendData"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendData"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendData"));
 				return false;
 			}
 
@@ -328,13 +339,12 @@ namespace HandyModule
 		// 发送文件
 		public bool SendFile(string fileName, int socketIndex = 0)
 		{
-			// The return value of SendData is ignored, so the file event fires even when the send
-			// fails.
+			// A failed send is reported by SendData and gives false, with no file event.
 			Socket clientSocket = (Socket)clientArrayList[socketIndex];
 			try
 			{
 				// 打开文件流
-				FileStream sr = new FileStream(fileName, FileMode.Open);
+				FileStream sr = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				// 读取数据
 				byte[] data = new byte[sr.Length];
@@ -346,15 +356,16 @@ namespace HandyModule
 				sr.Close();
 
 				// 调用函数
-				SendData(data, socketIndex);
+				if (!SendData(data, socketIndex))
+					return false;
 			
 				// 抛出发送文件成功异常
-				OnSendFileEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, data, "SendFile"));
+				OnSendFileEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, data, "SendFile"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendFile"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendFile"));
 				return false;
 			}
 
@@ -362,8 +373,8 @@ namespace HandyModule
 		}
 
 		/// <summary>
-		/// Lengths come from the string lengths rather than the encoded bytes, which match only for
-		/// single-byte text.
+		/// Sends preString, the file bytes and posString as one block, the text in
+		/// Encoding.Default.
 		/// </summary>
 		public bool SendFile(string fileName, string preString, string posString, int socketIndex = 0)
 		{
@@ -371,7 +382,7 @@ namespace HandyModule
 			try
 			{
 				// 打开文件流
-				FileStream sr = new FileStream(fileName, FileMode.Open);
+				FileStream sr = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				// 读取数据
 				byte[] vs = new byte[sr.Length];
@@ -383,21 +394,24 @@ namespace HandyModule
 				sr.Close();
 
 				// 填装数据
-				byte[] data = new byte[preString.Length + vs.Length + posString.Length];
-				Buffer.BlockCopy(System.Text.Encoding.Default.GetBytes(preString), 0, data, 0, preString.Length);
-				Buffer.BlockCopy(vs, 0, data, preString.Length, vs.Length);
-				Buffer.BlockCopy(System.Text.Encoding.Default.GetBytes(posString), 0, data, preString.Length + vs.Length, posString.Length);
+				byte[] pre = System.Text.Encoding.Default.GetBytes(preString);
+				byte[] pos = System.Text.Encoding.Default.GetBytes(posString);
+				byte[] data = new byte[pre.Length + vs.Length + pos.Length];
+				Buffer.BlockCopy(pre, 0, data, 0, pre.Length);
+				Buffer.BlockCopy(vs, 0, data, pre.Length, vs.Length);
+				Buffer.BlockCopy(pos, 0, data, pre.Length + vs.Length, pos.Length);
 
 				// 调用函数
-				SendData(data, socketIndex);
+				if (!SendData(data, socketIndex))
+					return false;
 
 				// 抛出发送文件成功异常
-				OnSendFileEvent(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, vs, "SendFile"));
+				OnSendFileEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, vs, "SendFile"));
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "SendFile"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "SendFile"));
 				return false;
 			}
 
@@ -415,7 +429,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "DataSent"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "DataSent"));
 			}
 		}
 
@@ -425,7 +439,7 @@ namespace HandyModule
 			try
 			{
 				// 关闭客户端连接
-				foreach (Socket clientSocket in clientArrayList)
+				foreach (Socket clientSocket in clientArrayList.ToArray())
 				{
 					// A socket that is listening is not connected, so the Shutdown and Close
 					// branch is skipped for a listening socket; Dispose below releases it.
@@ -446,7 +460,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, clientArrayList.Count.ToString(), "DeActive"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, clientArrayList.Count.ToString(), "DeActive"));
 				return false;
 			}
 
@@ -466,15 +480,13 @@ namespace HandyModule
 
 			try
 			{
-				// 判断连接此客户端
-				if (clientSocket.Connected)
-					// 关闭连接
-					clientSocket.Close();
+				// 关闭连接 (also a socket whose peer has already closed)
+				clientSocket.Close();
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "CloseConnection"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "CloseConnection"));
 				return false;
 			}
 
@@ -494,7 +506,7 @@ namespace HandyModule
 			catch (Exception ex)
 			{
 				// 抛出异常
-				OnMessagedEvent(this, new MessageEventArgs(ex.Message, "Connected"));
+				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "Connected"));
 				return false;
 			}
 		}

@@ -93,10 +93,13 @@ namespace HandyModule.Tests
             Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;"));
             Assert.True(server.Server.SendFile(TempFile("file to second;"), 1));
             Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;file to second;"));
+            // Text around a file goes whole, whatever its characters encode to.
+            Assert.True(server.Server.SendFile(TempFile("file"), "前:", ":后;", 1));
+            Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;file to second;前:file:后;"));
             Assert.True(server.Server.SendText("to all;"));
 
             Assert.True(TestHelpers.Until(() => first.Text == "to first;to all;"));
-            Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;file to second;to all;"));
+            Assert.True(TestHelpers.Until(() => second.Text == "bytes to second;file to second;前:file:后;to all;"));
             Assert.True(server.Server.Connected(1));
             Assert.Equal("127.0.0.1", server.Server.RemoteAddress(1));
             Assert.StartsWith("127.0.0.1:", server.Server.RemoteHost(1));
@@ -127,8 +130,43 @@ namespace HandyModule.Tests
             Assert.True(TestHelpers.Until(() => server.Text == "文字;AB;"));
             Assert.True(client.Client.SendFile(TempFile("file")));
             Assert.True(TestHelpers.Until(() => server.Text == "文字;AB;file"));
+            Assert.True(client.Client.SendFile(TempFile("file"), "前:", ":后"));
+            Assert.True(TestHelpers.Until(() => server.Text == "文字;AB;file前:file:后"));
 
             server.Server.DeActive();
+        }
+
+        [Fact]
+        public void ReconnectingClientConnectsAgainAfterADisconnect()
+        {
+            var server = new ServerProbe(TestHelpers.FreePort());
+            server.Server.Active();
+            var client = new ClientProbe(server.Server.Port);
+            client.Client.IsReconnection = true;
+            Assert.True(client.Client.Connect());
+            // The reconnect thread finds the link up and ends.
+            Thread.Sleep(200);
+            Assert.True(client.Client.Disconnect());
+
+            Assert.True(client.Client.Connect());
+            Assert.True(TestHelpers.Until(() => client.Connects == 2 && server.Server.ActiveConnections == 1));
+            server.Server.DeActive();
+        }
+
+        [Fact]
+        public void ServerAndClientWorkWithNoHandlerAttached()
+        {
+            var server = new SimpleServer(TestHelpers.FreePort());
+            Assert.True(server.Active());
+            var client = new SimpleClient("127.0.0.1", server.Port);
+            Assert.True(client.Connect());
+            Assert.True(TestHelpers.Until(() => server.ActiveConnections == 1));
+            Assert.True(client.SendText("to server"));
+            Assert.True(server.SendText("to client"));
+
+            Assert.True(client.Disconnect());
+            Assert.True(TestHelpers.Until(() => server.ActiveConnections == 0));
+            server.DeActive();
         }
 
         [Fact]

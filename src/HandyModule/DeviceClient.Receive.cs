@@ -8,19 +8,21 @@ namespace HandyModule
     public partial class DeviceClient
     {
         #region 接收與回傳
+        //最後回傳資料
+        private byte[] command_Reply;
+
         //收到資料
         private void OnDataReceived(byte[] data)
         {
             OnReceiveEvent?.Invoke(this, new ReceiveEventArgs<byte[]>(data));
 
-            // A command that SendMethod waits on completes with the first reply; an empty array
-            // (the peer closed) fails it, and null (end of a serial read) leaves it waiting.
-            DeviceResult waiting = command_Result;
-            if (waiting == null || data == null)
+            // A reply ends the wait of SendMethod, which takes it even when it came before the
+            // wait began; null (end of a serial read) is no reply.
+            if (data == null)
             {
                 return;
             }
-            waiting.Complete(data.Length > 0, data, data.Length > 0 ? "" : "Disconnected");
+            command_Reply = data;
             command_Timeout.Set();
         }
 

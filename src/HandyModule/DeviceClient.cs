@@ -85,7 +85,7 @@ namespace HandyModule
             try
             {
                 result = new byte[SerialPort.BytesToRead];
-                SerialPort.Read(result, 0, (int)SerialPort.BytesToRead);
+                SerialPort.Read(result, 0, result.Length);
                 OnDataReceived(result);
             }
             catch (Exception ex)
@@ -138,6 +138,7 @@ namespace HandyModule
             }
             catch (Exception ex)
             {
+                OnMessagedEvent?.Invoke(null, new MessageEventArgs() { Result = false, Message = $"傳送失敗:{ex.Message}" });
             }
         }
         //開啟連線(傳入參數)
@@ -220,6 +221,8 @@ namespace HandyModule
             }
             catch (Exception ex)
             {
+                // A socket that did not connect is released.
+                g_Socket?.Close();
                 sts = false;
             }
 
@@ -243,12 +246,13 @@ namespace HandyModule
                     }
                     break;
                 case ConnectType.TCPIP:
-                    // "Exit" is sent over the still-open socket before it is shut down.
+                    // "Exit" is sent over the still-open socket before it is shut down and released.
                     CommandSendResult("Exit");
                     if (g_Socket != null && g_Socket.Connected)
                     {
                         g_Socket.Shutdown(SocketShutdown.Both);
                     }
+                    g_Socket?.Close();
                     break;
             }
         }
@@ -277,6 +281,8 @@ namespace HandyModule
             // is set and the checksum check fails.
             if (sts)
             {
+                // A reply may come as soon as the bytes are out, so the wait starts before sending.
+                command_Timeout.Reset();
                 switch (s_Type)
                 {
                     case ConnectType.RS232:
@@ -286,6 +292,7 @@ namespace HandyModule
                         }
                         catch (Exception ex)
                         {
+                            sts = false;
                         }
                         break;
                     case ConnectType.TCPIP:
@@ -337,14 +344,16 @@ namespace HandyModule
                         break;
                 }
 
-                if (command_Result != null)
+                // A command that was not sent waits for no reply.
+                if (sts && command_Result != null)
                 {
                     try
                     {
-                        command_Timeout.Reset();
                         //等待命令結束
                         if (command_Timeout.WaitOne(ExecuteTimeout))
                         {
+                            // An empty reply (the peer closed) fails the command.
+                            command_Result.Complete(command_Reply.Length > 0, command_Reply, command_Reply.Length > 0 ? "" : "Disconnected");
                             sts = command_Result.Result;
                         }
                         else
@@ -398,9 +407,8 @@ namespace HandyModule
                 byte b = 0;
                 for (int i = 0; i < data.Length; i++)
                 {
-                    // The sum is checked: once it exceeds 255 an OverflowException is caught and
-                    // the result is 0.
-                    b = checked((byte)(b + (byte)Convert.ChangeType(data.GetValue(i), typeof(byte))));
+                    // The sum wraps past 255, e.g. 0xF0 + 0x20 gives 0x10.
+                    b = (byte)(b + (byte)Convert.ChangeType(data.GetValue(i), typeof(byte)));
                 }
                 // Folds the sum into 0–127, for example a sum of 48 gives 48 and a sum of 200
                 // gives 127 - 72 = 55.

@@ -84,10 +84,13 @@ namespace HandyModule.Tests
             DeviceClient client = ConnectTo(listener, new List<byte[]>(), out Socket peer);
             client.CRCEnable = true;
 
-            // 0x10 + 0x20 = 0x30 is the check byte of the two bytes before it.
+            // 0x10 + 0x20 = 0x30 is the check byte of the two bytes before it; a sum past 0xFF
+            // wraps, so 0xF0 + 0x20 gives 0x10.
             client.SendMethod(new byte[] { 0x10, 0x20, 0x31 });
             client.SendMethod(new byte[] { 0x10, 0x20, 0x30 });
-            Assert.Equal(new byte[] { 0x10, 0x20, 0x30 }, Read(peer, 3));
+            client.SendMethod(new byte[] { 0xF0, 0x20, 0x00 });
+            client.SendMethod(new byte[] { 0xF0, 0x20, 0x10 });
+            Assert.Equal(new byte[] { 0x10, 0x20, 0x30, 0xF0, 0x20, 0x10 }, Read(peer, 6));
             listener.Stop();
         }
 

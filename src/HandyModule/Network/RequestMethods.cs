@@ -16,12 +16,13 @@ namespace HandyModule.Network
 		private static CookieContainer cookieContainer;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string HttpRequestMultipartPostMethod(string url, int timeout)
+		public static string HttpRequestMultipartPostMethod(string url, int timeout, string filePath)
 		{
-			byte[] array = Common.Tools.ReadFileToByteArray("/fenmera/Signal/Reporting/ImageData/20230317/20230317095950_1657.png");
+			// Uploads the caller's file, its extension as "format".
+			byte[] array = Common.Tools.ReadFileToByteArray(filePath);
 			Dictionary<string, string> valueTuples = new Dictionary<string, string>();
 			valueTuples.Add("file", Convert.ToBase64String(array));
-			valueTuples.Add("format", Path.GetExtension("/fenmera/Signal/Reporting/ImageData/20230317/20230317095950_1657.png"));
+			valueTuples.Add("format", Path.GetExtension(filePath));
 			valueTuples.Add("mask", array.ComputeHash().ToHexString());
 			string contentMd5;
 			string date;

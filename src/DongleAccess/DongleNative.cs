@@ -10,11 +10,11 @@ namespace DongleAccess;
 [StructLayout(LayoutKind.Auto, CharSet = CharSet.Unicode)]
 internal class DongleNative {
     /// <summary>
-    /// Count is an out long that the native side sets. The struct goes by reference, so the native
-    /// side writes into the caller's instance.
+    /// Count is an out long that the native side sets. The native side writes one record per
+    /// attached key into the caller's array, which must hold a record for each.
     /// </summary>
     [DllImport("x86/Dongle_d.dll", EntryPoint = "Dongle_Enum", CharSet = CharSet.Unicode)]
-    internal static extern uint DongleEnum(ref DongleNativeTypes.Structs.DongleEnumInfo dongleInfo, out long count);
+    internal static extern uint DongleEnum([In, Out] DongleNativeTypes.Structs.DongleEnumInfo[] dongleInfo, out long count);
 
     /// <summary>
     /// The handle written here is the one every other call expects. Pass it to DongleClose when

@@ -155,6 +155,7 @@ namespace HandyModule
                     g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
                     g.DrawImage(newBmp, p);
                 }
+                newBmp.Dispose();
 
                 return bitmap;
             }

@@ -161,8 +161,11 @@ namespace HandyModule
             try
             {
                 if (!File.Exists(path)) { return false; }
-                var img = Image.FromFile(path);
-                return CopyImage(img, Path.GetFileName(path));
+                // The file is released once the image is on the clipboard.
+                using (var img = Image.FromFile(path))
+                {
+                    return CopyImage(img, Path.GetFileName(path));
+                }
             }
             catch { return false; }
         }
@@ -242,8 +245,8 @@ namespace HandyModule
         }
 
         /// <summary>
-        /// Tries the formats in order: Bitmap, any image, DIB, then "PNG". A cast that fails throws
-        /// and ends as null.
+        /// Tries the formats in order: Bitmap, any image, DIB, then "PNG", whose data is a stream.
+        /// A cast that fails throws and ends as null.
         /// </summary>
         private static Bitmap GetBitmapFromClipboard()
         {
@@ -272,7 +275,7 @@ namespace HandyModule
                 else
                 {
                     var pngData = dataObject.GetData("PNG");
-                    return (Bitmap)pngData;
+                    return (Bitmap)LoadImageFromStream((MemoryStream)pngData);
                 }
             }
             catch { return null; }

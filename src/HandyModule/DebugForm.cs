@@ -83,7 +83,11 @@ namespace HandyModule
             }
             buttonCopy.Click += delegate
             {
-                Clipboard.SetText(logTextBox.Text);
+                // Clipboard.SetText refuses empty text.
+                if (logTextBox.TextLength > 0)
+                {
+                    Clipboard.SetText(logTextBox.Text);
+                }
             };
             buttonOpenFolder.Click += delegate
             {
@@ -166,8 +170,12 @@ namespace HandyModule
                     GetFormInstance(CommonUtilities.GetInstance(checkProcessCount: false).Logger).Show();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (Logger.Logging)
+                {
+                    Logger.Instance.Log(ex);
+                }
             }
         }
 
@@ -176,6 +184,11 @@ namespace HandyModule
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The logger outlives the form, so it no longer calls into it.
+            if (disposing)
+            {
+                Logger.Logged -= Logger_Logged;
             }
             base.Dispose(disposing);
         }

@@ -84,7 +84,11 @@ namespace HandyModule
 
         private void buttonCopy_Click(object sender, EventArgs e)
         {
-            Clipboard.SetText(textBoxErrorMessage.Text);
+            // Clipboard.SetText refuses empty text.
+            if (textBoxErrorMessage.TextLength > 0)
+            {
+                Clipboard.SetText(textBoxErrorMessage.Text);
+            }
         }
 
         private void buttonViewLog_Click(object sender, EventArgs e)
@@ -144,22 +148,22 @@ namespace HandyModule
                         // gives "run1", then "CrashLog\run1.physicslog" beside the current log
                         // file.
                         string crashLogPath = Path.GetDirectoryName(Logger.Instance.FilePath) + "\\CrashLog\\" + Path.GetFileNameWithoutExtension(logReservePath.Replace(".physicslog", "").Replace(".errlog", "")) + ".physicslog";
-                        Logger.Instance.CrashLogPath = crashLogPath;
-                        reportLogPath = crashLogPath;
                         Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 Copy From:" + logReservePath);
                         Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 Copy To:" + crashLogPath);
                         Directory.CreateDirectory(Path.GetDirectoryName(crashLogPath));
-                        // No overwrite. An existing target throws, and only this reserve file is
-                        // skipped.
-                        File.Copy(logReservePath, crashLogPath);
+                        // An earlier copy is replaced. A reserve file that fails to copy is skipped,
+                        // and the report keeps the last one that was copied.
+                        File.Copy(logReservePath, crashLogPath, true);
+                        Logger.Instance.CrashLogPath = crashLogPath;
+                        reportLogPath = crashLogPath;
                     }
                     catch (Exception error2)
                     {
                         Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 " + error2.ToString());
                     }
                 }
-                // Holds the last reserve target, or the current log file when LogReservePaths is
-                // empty; that may be logPath, whose copy it replaces.
+                // Holds the last reserve target copied, or the current log file when none was;
+                // that may be logPath, whose copy it replaces.
                 File.Copy(reportLogPath, directoryInfo.FullName + "\\" + Path.GetFileName(reportLogPath), true);
                 if (Logger.Logging)
                 {

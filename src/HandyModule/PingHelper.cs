@@ -27,15 +27,18 @@ namespace HandyModule
                 for (int i = 0; i < pingCount; i++)
                 {
                     // Each send runs on a task, and the loop waits up to waitTime ms for it before
-                    // starting the next.
+                    // starting the next; a slower task adds its reply while others run, so the
+                    // list is locked.
                     Task.Run(() =>
                     {
-                        Ping ping = new Ping();
-                        PingReply pingReply = ping.Send(ipAddress, timeout);
-                        pingReplies.Add(pingReply);
+                        using (Ping ping = new Ping())
+                        {
+                            PingReply pingReply = ping.Send(ipAddress, timeout);
+                            lock (pingReplies) pingReplies.Add(pingReply);
+                        }
                     }).Wait(waitTime);
                 }
-                pingResult.PingReplyList = pingReplies;
+                lock (pingReplies) pingResult.PingReplyList = pingReplies;
             }
 
             return pingResult;

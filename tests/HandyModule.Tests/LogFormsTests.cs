@@ -129,11 +129,13 @@ namespace HandyModule.Tests
             ErrorBox.Show("Title", "Open folder failed", null);
             Assert.StartsWith("Failure report generated to:", said);
 
-            // With a reserve log, it is copied into CrashLog beside the log, and into the report.
+            // With a reserve log, it is copied into CrashLog beside the log, and into the report;
+            // one that can't be copied is left out.
             string run = Guid.NewGuid().ToString("N");
             string reserve = Path.Combine(Path.GetTempPath(), run + ".errlog");
             File.WriteAllText(reserve, "reserve text");
             Logger.Instance.LogReservePaths.Add(reserve);
+            Logger.Instance.LogReservePaths.Add(Path.Combine(Path.GetTempPath(), run + "-missing.errlog"));
             said = null;
             clicked = false;
             try { ErrorBox.Show("Title", "Open folder failed", null); }

@@ -35,8 +35,8 @@ namespace HandyModule.Camera
 			this.InitializeComponent();
 			this.frameRate = new CamFrameRate();
 			this.client = manage;
-			// Subscribes for the form's lifetime. Received triggers drive the frame counter shown
-			// in the status box.
+			// Subscribes until the form is disposed. Received triggers drive the frame counter
+			// shown in the status box.
 			this.client.OnReceivedEvent += this.Client_OnReceivedEvent;
 		}
 
@@ -112,6 +112,7 @@ namespace HandyModule.Camera
 		{
 			if (disposing && this.components != null)
 			{
+				this.client.OnReceivedEvent -= this.Client_OnReceivedEvent;
 				this.components.Dispose();
 			}
 			base.Dispose(disposing);

@@ -47,7 +47,7 @@ namespace HandyModule.Camera
 		private void OnCollectMessage(object sender, MessageEventArgs e)
 		{
 			// Handles single-trigger frames only. Mode 1 completes at once. Mode 2 completes once
-			// at least two images are held. The frame is added after the completion check.
+			// at least two images are held. The frame itself is added by OnTriggerMessage.
 			if (e.EventType != EventTypeEnum.TriggerSingle)
 			{
 				return;
@@ -67,10 +67,6 @@ namespace HandyModule.Camera
 			{
 				this.TriggerComplete();
 			}
-			this.images.Add(new CameraImage
-			{
-				Image = (Bitmap)e.Message
-			});
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -86,7 +82,8 @@ namespace HandyModule.Camera
 		private void OnTriggerMessage(object sender, MessageEventArgs e)
 		{
 			// A single frame is stored and reported. A multiple trigger hands over every held
-			// image, then clears the list so the next burst starts empty.
+			// image and clears the list so the next burst starts empty; the camera thread adds
+			// frames meanwhile, so the list is locked.
 			switch (e.EventType)
 			{
 			case EventTypeEnum.TriggerSingle:
@@ -96,8 +93,13 @@ namespace HandyModule.Camera
 				});
 				break;
 			case EventTypeEnum.TriggerMultiple:
-				this.OnCompleteEvent?.Invoke(this, new CameraCompleteEventArgs(this.images.ToArray()));
-				this.images.Clear();
+				CameraImage[] burst;
+				lock (this.images)
+				{
+					burst = this.images.ToArray();
+					this.images.Clear();
+				}
+				this.OnCompleteEvent?.Invoke(this, new CameraCompleteEventArgs(burst));
 				break;
 			}
 		}
@@ -115,9 +117,12 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void AddImage(CameraImage image)
 		{
-			this.images.Add(image);
-			// When a frame arrives mid-trigger, the trigger state is cleared so TriggerComplete
-			// below is not suppressed.
+			lock (this.images)
+			{
+				this.images.Add(image);
+			}
+			// A trigger state left without its thread (one Dispose aborted) is cleared so
+			// TriggerComplete below is not suppressed; a running trigger thread ends its own.
 			if (this.isTriggering)
 			{
 				if (this.triggerThread == null)
@@ -125,20 +130,17 @@ namespace HandyModule.Camera
 					this.isTriggering = false;
 					this.triggerThread = null;
 				}
-				else
-				{
-					Thread.Sleep(this.isTriggering ? 3000 : 0);
-					this.isTriggering = false;
-					this.triggerThread = null;
-				}
 			}
 			// Every held image gets the same folder stamped to the second, e.g.
 			// Image_20240105_142233 under filePath.
 			this.timeStamp = DateTime.Now.ToString("yyyyMMdd_HHmmss");
-			this.images.ForEach(delegate(CameraImage x)
+			lock (this.images)
 			{
-				x.FilePath = base.filePath + "/Image_" + this.timeStamp;
-			});
+				this.images.ForEach(delegate(CameraImage x)
+				{
+					x.FilePath = base.filePath + "/Image_" + this.timeStamp;
+				});
+			}
 			this.TriggerComplete();
 		}
 
@@ -197,7 +199,8 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void TriggerComplete()
 		{
-			// Suppressed while a trigger thread is active. Only the newest image is reported.
+			// Suppressed while a trigger thread is active. Only the newest image is reported, and
+			// the held images are then let go.
 			if (this.isTriggering)
 			{
 				return;
@@ -205,6 +208,7 @@ namespace HandyModule.Camera
 			if (this.images.Count > 0)
 			{
 				this.OnCompleteEvent?.Invoke(this, new CameraCompleteEventArgs(this.images[this.images.Count - 1]));
+				this.images.Clear();
 			}
 		}
 
@@ -246,7 +250,7 @@ namespace HandyModule.Camera
 							for (int i = 0; i < captureCount; i++)
 							{
 								base.camera.SoftTrigger();
-								if (i == base.connection.CaptureCount - 1)
+								if (i == captureCount - 1)
 								{
 									base.OnMessagedMethod(this, new MessageEventArgs(EventTypeEnum.TriggerMultiple, null));
 								}
@@ -416,9 +420,10 @@ namespace HandyModule.Camera
 			}
 			CameraSettings cameraSettings = new CameraSettings(this);
 			// ShowDialog blocks until the form closes. The Close call after it is on a form that
-			// is already closed.
+			// is already closed; Dispose lets this worker drop the form.
 			cameraSettings.ShowDialog();
 			cameraSettings.Close();
+			cameraSettings.Dispose();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -211,12 +211,15 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool Open(CameraInfo camera)
 		{
-			// The settings page and connection are opened only when the base Open returns false,
-			// and the result is then whether the connection succeeded.
+			// The connection is opened only when the base Open returns false, and the result is
+			// then whether it succeeded; the settings page is shown once it has the handle.
 			if (base.Open(camera) == false)
 			{
+				if (!this.Connection())
+				{
+					return false;
+				}
 				this.Setting();
-				return this.Connection();
 			}
 			return true;
 		}

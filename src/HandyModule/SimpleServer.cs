@@ -121,10 +121,15 @@ namespace HandyModule
 		// 已连接
 		private void OnClientConnect(IAsyncResult async)
 		{
+			Socket clientSocket = null;
 			try
 			{
 				// 接受异步连接
-				Socket clientSocket = ((Socket)async.AsyncState).EndAccept(async);
+				clientSocket = ((Socket)async.AsyncState).EndAccept(async);
+
+				// 开启服务端异步接收 (first, so a client that fails below does not stop the accepting)
+				serverSocket.BeginAccept(new AsyncCallback(OnClientConnect), serverSocket);
+
 				// The loops over all clients take a copy of the list, so an Add here does not
 				// disturb them.
 				clientArrayList.Add(clientSocket);
@@ -146,14 +151,19 @@ namespace HandyModule
 				ReceiveState cS = new ReceiveState(clientSocket);
 				// Each client gets its own ReceiveState, so their buffers never overlap.
 				clientSocket.BeginReceive(cS.buffer, 0, cS.buffer.Length, SocketFlags.None, new AsyncCallback(OnDataReceived), cS);
-
-				// 开启服务端异步接收
-				serverSocket.BeginAccept(new AsyncCallback(OnClientConnect), serverSocket);
 			}
 			catch (Exception ex)
 			{
 				// 抛出异常
 				OnMessagedEvent?.Invoke(this, new MessageEventArgs(ex.Message, "OnClientConnect Exception"));
+				// A client that failed while it was set up (one that reset at once, whose end
+				// point can no longer be read) is dropped as at a disconnect.
+				if (clientSocket != null)
+				{
+					clientSocket.Close();
+					clientArrayList.Remove(clientSocket);
+					OnDisconnectEvent?.Invoke(this, new SocketMessagedEventArgs((EndPoint)null, "OnClientConnect"));
+				}
 			}
 		}
 

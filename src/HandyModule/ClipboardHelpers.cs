@@ -161,10 +161,10 @@ namespace HandyModule
             try
             {
                 if (!File.Exists(path)) { return false; }
-                // The file is released once the image is on the clipboard.
+                // The file is released once loaded; the clipboard keeps a copy of the image.
                 using (var img = Image.FromFile(path))
                 {
-                    return CopyImage(img, Path.GetFileName(path));
+                    return CopyImage(new Bitmap(img), Path.GetFileName(path));
                 }
             }
             catch { return false; }

@@ -25,6 +25,13 @@ namespace HandyModule.Tests
                 Assert.True(ClipboardHelpers.CopyImage(image));
                 Assert.True(ClipboardHelpers.ContainsImage());
             }
+
+            // An image file: the file is released, and the clipboard's image stays readable.
+            string png = Path.GetTempFileName();
+            using (var image = new Bitmap(24, 16)) { image.Save(png, System.Drawing.Imaging.ImageFormat.Png); }
+            Assert.True(ClipboardHelpers.CopyImageFromFile(png));
+            File.Delete(png);
+            Assert.True(ClipboardHelpers.ContainsImage());
         }
 
         [Fact]

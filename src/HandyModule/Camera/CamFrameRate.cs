@@ -32,35 +32,29 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void IncreaseFrameNum()
 		{
-			object syncRoot = this.lockObject;
-			ulong num;
-			lock (syncRoot)
+			lock (this.lockObject)
 			{
 				// totalFrames is never reset. frameCount counts only the current measuring window.
-				num = this.totalFrames + 1UL;
-				this.totalFrames = num;
-				num = this.frameCount + 1UL;
-				this.frameCount = num;
+				this.totalFrames++;
+				this.frameCount++;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void UpdateFps()
 		{
-			object syncRoot = this.lockObject;
-			double num;
-			lock (syncRoot)
+			lock (this.lockObject)
 			{
 				// The first call only starts the watch. Later calls recompute once at least 1 s
 				// has passed, e.g. 57 frames in 1.9 s gives 30 fps, then start a new window.
 				if (this.stopwatch.IsRunning)
 				{
-					num = (double)this.stopwatch.ElapsedMilliseconds / 1000.0;
-					if (num >= 1.0)
+					double seconds = this.stopwatch.ElapsedMilliseconds / 1000.0;
+					if (seconds >= 1.0)
 					{
 						// The value is rounded to two places. It stays at the last value,
 						// initially 0, until a window completes.
-						this.fps = Math.Round((double)this.frameCount / num, 2);
+						this.fps = Math.Round(this.frameCount / seconds, 2);
 						this.frameCount = 0UL;
 						this.stopwatch.Reset();
 						this.stopwatch.Start();
@@ -76,25 +70,19 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public double CurrentFps()
 		{
-			object syncRoot = this.lockObject;
-			double currentFps;
-			lock (syncRoot)
+			lock (this.lockObject)
 			{
-				currentFps = this.fps;
+				return this.fps;
 			}
-			return currentFps;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ulong TotalFrameCount()
 		{
-			object syncRoot = this.lockObject;
-			ulong total;
-			lock (syncRoot)
+			lock (this.lockObject)
 			{
-				total = this.totalFrames;
+				return this.totalFrames;
 			}
-			return total;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

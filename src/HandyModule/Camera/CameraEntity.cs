@@ -22,7 +22,7 @@ namespace HandyModule.Camera
 
         #endregion Methods
 
-        #region Properties[2]
+        #region Properties
 
         private CameraType _CameraType;
         /// <summary>

@@ -29,11 +29,4 @@ namespace HandyModule.Camera
             return CameraTypeCheck(CameraType) ? CameraMethod.LoadingMindVision()?.Where(t => t != null).ToList() : null;
         }
     }
-
-    /// <summary>
-    /// The factory under the name the camera selection window uses.
-    /// </summary>
-    public class CameraFactoryBase2 : CameraFactoryBase
-    {
-    }
 }

@@ -154,7 +154,7 @@ namespace HandyModule.Camera
 			this.comboBoxList.Items.Clear();
 			if (CameraFactoryBase.CameraTypeCheck((CameraType)index))
 			{
-				List<CameraInfo> list = new CameraFactoryBase2{
+				List<CameraInfo> list = new CameraFactoryBase{
 					CameraType = ((CameraType)index)
 				}.CreateCameraList();
 				// A null list is treated as no cameras found.

@@ -30,11 +30,11 @@ namespace HandyModule.Camera
 		private global::System.Windows.Forms.Timer timerStatus;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CameraSettings(ClientBase manage)
+		public CameraSettings(ClientBase client)
 		{
 			this.InitializeComponent();
 			this.frameRate = new CamFrameRate();
-			this.client = manage;
+			this.client = client;
 			// Subscribes until the form is disposed. Received triggers drive the frame counter
 			// shown in the status box.
 			this.client.OnReceivedEvent += this.Client_OnReceivedEvent;
@@ -100,11 +100,11 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void TimerStatus_Tick(object sender, EventArgs e)
 		{
-			double fps = Convert.ToDouble(this.frameRate.CurrentFps());
+			double fps = this.frameRate.CurrentFps();
 			// Elapsed time counts from the last SoftTrigger, which restarts the watch. For
 			// example, 1534 ms shows as 1.53 s.
 			double seconds = this.client.elapsedWatch.ElapsedMilliseconds / 1000.0;
-			this.textBoxStatus.Text = $"当前分辨率：{this.client.camera.GetCameraInfo().Width}X{this.client.camera.GetCameraInfo().Height}\r\n当前帧率：{fps}帧/秒\r\n总张数：{this.frameRate.TotalFrameCount()}张\r\n积分值：{this.client.captureQueue.GetIntegralTime()} ms\r\n总时间：{string.Format("{0:F2}", seconds)}秒\r\n";
+			this.textBoxStatus.Text = $"当前分辨率：{this.client.camera.GetCameraInfo().Width}X{this.client.camera.GetCameraInfo().Height}\r\n当前帧率：{fps}帧/秒\r\n总张数：{this.frameRate.TotalFrameCount()}张\r\n积分值：{this.client.imageAdjustment.GetIntegralTime()} ms\r\n总时间：{string.Format("{0:F2}", seconds)}秒\r\n";
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -52,7 +52,7 @@ namespace HandyModule.Camera
 			{
 				return;
 			}
-			int captureMode = base.connection.CaptureMode;
+			int captureMode = base.captureSettings.CaptureMode;
 			if (captureMode != 1)
 			{
 				if (captureMode == 2)
@@ -239,12 +239,12 @@ namespace HandyModule.Camera
 					// Mode 1 fires once. Mode 2 fires CaptureCount times, waiting CaptureInterval
 					// ms between shots but not after the last. After the last shot it raises
 					// TriggerMultiple. Any other mode fires nothing.
-					int captureMode = base.connection.CaptureMode;
+					int captureMode = base.captureSettings.CaptureMode;
 					if (captureMode != 1)
 					{
 						if (captureMode == 2)
 						{
-							int captureCount = base.connection.CaptureCount;
+							int captureCount = base.captureSettings.CaptureCount;
 							// A CaptureCount of zero or less fires no shots and raises no
 							// TriggerMultiple.
 							for (int i = 0; i < captureCount; i++)
@@ -256,7 +256,7 @@ namespace HandyModule.Camera
 								}
 								else
 								{
-									Thread.Sleep(base.connection.CaptureInterval);
+									Thread.Sleep(base.captureSettings.CaptureInterval);
 								}
 							}
 						}
@@ -278,9 +278,9 @@ namespace HandyModule.Camera
 		{
 			// Loaded options replace the current set and are written back at once. If the load
 			// fails, the in-memory options stay and true is still returned.
-			if (base.frameBuffer.Load(Path.Combine(base.filePath, base.cameraName)))
+			if (base.settingsFile.Load(Path.Combine(base.filePath, base.cameraName)))
 			{
-				base.options = (CameraOptions)base.frameBuffer.GetResult();
+				base.options = base.settingsFile.GetResult();
 				this.SaveSetting();
 			}
 			return true;
@@ -289,7 +289,7 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool SaveSetting()
 		{
-			base.frameBuffer.Save(Path.Combine(base.filePath, base.cameraName), base.options);
+			base.settingsFile.Save(Path.Combine(base.filePath, base.cameraName), base.options);
 			return true;
 		}
 
@@ -363,12 +363,12 @@ namespace HandyModule.Camera
 			base.camera.ExposureTime = base.options.ExposureTime;
 			base.camera.BalanceWhiteOnce();
 			// Index 0 holds saturation and index 1 holds contrast.
-			base.captureQueue.GetAdjustValues()[0] = base.options.Saturation;
-			base.captureQueue.GetAdjustValues()[1] = base.options.Contrast;
+			base.imageAdjustment.GetAdjustValues()[0] = base.options.Saturation;
+			base.imageAdjustment.GetAdjustValues()[1] = base.options.Contrast;
 			// Both kernels start from the current one, so an out-of-range option value keeps that
 			// kernel. Point accepts 1–3 and sharpness accepts 1–5.
-			ImageSharpnessKernels point = base.captureQueue.GetSharpnessKernel();
-			ImageSharpnessKernels imageSharpnessKernels = base.captureQueue.GetSharpnessKernel();
+			ImageSharpnessKernels point = base.imageAdjustment.GetSharpnessKernel();
+			ImageSharpnessKernels imageSharpnessKernels = base.imageAdjustment.GetSharpnessKernel();
 			switch (base.options.PointKernel)
 			{
 			case 1:
@@ -399,16 +399,16 @@ namespace HandyModule.Camera
 				imageSharpnessKernels = ImageSharpnessKernels.Kernel4;
 				break;
 			}
-			base.captureQueue.SetKernelAttr(imageSharpnessKernels, point);
+			base.imageAdjustment.SetKernelAttr(imageSharpnessKernels, point);
 			base.camera.Width = base.options.Width;
 			base.camera.Height = base.options.Height;
 			// Capture mode and counts take effect on the next SoftTrigger, which reads them from
-			// connection.
-			base.connection.CaptureMode = base.options.CaptureMode;
-			base.connection.CaptureInterval = base.options.CaptureInterval;
-			base.connection.CaptureCount = base.options.CaptureCount;
-			base.connection.CaptureDelay = base.options.CaptureDelay;
-			base.connection.CaptureTimeout = base.options.CaptureTimeout;
+			// captureSettings.
+			base.captureSettings.CaptureMode = base.options.CaptureMode;
+			base.captureSettings.CaptureInterval = base.options.CaptureInterval;
+			base.captureSettings.CaptureCount = base.options.CaptureCount;
+			base.captureSettings.CaptureDelay = base.options.CaptureDelay;
+			base.captureSettings.CaptureTimeout = base.options.CaptureTimeout;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -20,11 +20,11 @@ namespace HandyModule.Camera
 
 		internal CameraOptions options;
 
-		internal readonly DecodingEngines.OcrEngine connection;
+		internal readonly DecodingEngines.OcrEngine captureSettings;
 
-		internal readonly SoftekDecoding.SoftekOcrDecoder frameBuffer;
+		internal readonly SoftekDecoding.SoftekOcrDecoder settingsFile;
 
-		internal readonly OpenCvDecoding.OpenCvOcrDecoder captureQueue;
+		internal readonly OpenCvDecoding.OpenCvOcrDecoder imageAdjustment;
 
 		internal readonly Stopwatch elapsedWatch;
 
@@ -68,9 +68,9 @@ namespace HandyModule.Camera
 			this.filePath = filePath;
 			this.cameraName = cameraName;
 			this.options = new CameraOptions();
-			this.connection = new DecodingEngines.OcrEngine();
-			this.frameBuffer = new SoftekDecoding.SoftekOcrDecoder();
-			this.captureQueue = new OpenCvDecoding.OpenCvOcrDecoder();
+			this.captureSettings = new DecodingEngines.OcrEngine();
+			this.settingsFile = new SoftekDecoding.SoftekOcrDecoder();
+			this.imageAdjustment = new OpenCvDecoding.OpenCvOcrDecoder();
 			this.elapsedWatch = new Stopwatch();
 		}
 

@@ -115,7 +115,7 @@ namespace HandyModule
                     // The next receive is posted before the data is handed on, so no bytes are
                     // missed; the shared buffer is reused, which is why the bytes are copied
                     // first.
-                    g_Socket.BeginReceive(((StateObject)ar.AsyncState).Buffer, 0, 1024, SocketFlags.None, new AsyncCallback(OnReceive), ar.AsyncState);
+                    g_Socket.BeginReceive(((StateObject)ar.AsyncState).Buffer, 0, StateObject.BufferSize, SocketFlags.None, new AsyncCallback(OnReceive), ar.AsyncState);
                     OnDataReceived(array);
                 }
                 else
@@ -195,7 +195,7 @@ namespace HandyModule
                 // The host must answer a ping before a connect is attempted; otherwise
                 // OnMessagedEvent reports it and false is returned.
                 PingReply pingreply = meping.Send(addr);
-                if (pingreply.Status.ToString() != "Success")
+                if (pingreply.Status != IPStatus.Success)
                 {
                     OnMessagedEvent?.Invoke(null, new MessageEventArgs() { Result = false, Message = $"{addr}網路不通" });
                     return false;
@@ -212,7 +212,7 @@ namespace HandyModule
                 g_Socket.Connect(point);
                 StateObject state = new StateObject(id);
                 // The receive buffer is read in chunks of at most 1024 bytes.
-                g_Socket.BeginReceive(state.Buffer, 0, 1024, SocketFlags.None, new AsyncCallback(OnReceive), state);
+                g_Socket.BeginReceive(state.Buffer, 0, StateObject.BufferSize, SocketFlags.None, new AsyncCallback(OnReceive), state);
 
                 s_Connected = true;
                 s_Running = true;
@@ -408,7 +408,7 @@ namespace HandyModule
                 for (int i = 0; i < data.Length; i++)
                 {
                     // The sum wraps past 255, e.g. 0xF0 + 0x20 gives 0x10.
-                    b = (byte)(b + (byte)Convert.ChangeType(data.GetValue(i), typeof(byte)));
+                    b = (byte)(b + data[i]);
                 }
                 // Folds the sum into 0–127, for example a sum of 48 gives 48 and a sum of 200
                 // gives 127 - 72 = 55.

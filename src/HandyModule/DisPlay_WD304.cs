@@ -107,7 +107,7 @@ namespace HandyModule
         private bool InjectionSetX(byte LineSetup)
         {
             // The first six bytes are fixed; only the last byte varies, from LineSetup.
-            byte[] data = new byte[] { 0x1f, 0x28, 0x65, 0x02, 0x00, 0x00, Convert.ToByte(LineSetup) };
+            byte[] data = new byte[] { 0x1f, 0x28, 0x65, 0x02, 0x00, 0x00, LineSetup };
 
             return WriteBytes(data);
         }
@@ -199,7 +199,7 @@ namespace HandyModule
         {
             // Adds 65248 (0xFEE0), so 'A' (0x41) becomes 0xFF21; other characters pass through
             // unchanged.
-            return (char)((input == ' ') ? '\u3000' : ((input < '\u007f') ? (input + 65248) : ((int)input)));
+            return (char)((input == ' ') ? '\u3000' : ((input < '\u007f') ? (input + 65248) : input));
         }
         //是否為半形字元
         private bool IsHalfWidth(char input)

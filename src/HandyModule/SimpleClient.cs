@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using System.Net;
 using System.IO;
 using System.Threading;
-using HandyModule;
 
 namespace HandyModule
 {
@@ -52,8 +51,8 @@ namespace HandyModule
 		// 终结点
 		readonly IPEndPoint endPoint;
 
-		// 发送的数据
-		readonly byte[] sendBytes;
+		// 接收的数据
+		readonly byte[] receiveBytes;
 		// 端口
 		readonly int port;
 		// 地址
@@ -79,8 +78,8 @@ namespace HandyModule
 			// socket is created as InterNetwork.
 			this.address = ipAddr;
 
-			// 初始化发送的数据
-			sendBytes = new byte[1024 * 2];//2kb(必须与服务端buffer一样大)
+			// 初始化接收的数据
+			receiveBytes = new byte[1024 * 2];//2kb(必须与服务端buffer一样大)
 		}
 
 		// 连接
@@ -165,7 +164,7 @@ namespace HandyModule
 		}
 
 		// 连接已断开
-		private void ReveiveTimeOut()
+		private void ReceiveTimeOut()
 		{
 		}
 
@@ -208,7 +207,7 @@ namespace HandyModule
 				this.OnConnectEvent?.Invoke(this, new SocketMessagedEventArgs("Connect success!", "OnConnected"));
 				
 				// 开启接收数据的异步连接
-				clientSocket.BeginReceive(sendBytes, 0, sendBytes.Length, SocketFlags.None, new AsyncCallback(OnReceived), clientSocket);
+				clientSocket.BeginReceive(receiveBytes, 0, receiveBytes.Length, SocketFlags.None, new AsyncCallback(OnReceived), clientSocket);
 			}
 			catch (Exception asyncException)
 			{
@@ -225,29 +224,29 @@ namespace HandyModule
 			try
 			{
 				// 获取接收到的数据的长度
-				int reviceCount = clientSocket.EndReceive(asyn);
+				int receiveCount = clientSocket.EndReceive(asyn);
 
 				// A count of 0 means the peer closed: the disconnect is raised once and receiving
 				// stops.
-				if (reviceCount == 0)
+				if (receiveCount == 0)
 				{
 					this.OnDisconnectEvent?.Invoke(this, new SocketMessagedEventArgs("Disconnected by the remote host!", "OnReceived"));
 					return;
 				}
 
 				// 获取接收到的数据
-				byte[] data = new byte[reviceCount];
-				Buffer.BlockCopy(sendBytes, 0, data, 0, data.Length);
+				byte[] data = new byte[receiveCount];
+				Buffer.BlockCopy(receiveBytes, 0, data, 0, data.Length);
 
 				// 抛出收到数据事件
 				this.OnReceivedEvent?.Invoke(this, new SocketReceivedEventArgs(data, "Received"));
 
 				// 清除缓存数据
-				for (int i = 0; i < reviceCount; i++)
-					sendBytes[i] = byte.MinValue;
+				for (int i = 0; i < receiveCount; i++)
+					receiveBytes[i] = byte.MinValue;
 				
 				// 开启接收数据的异步连接
-				clientSocket.BeginReceive(sendBytes, 0, sendBytes.Length, SocketFlags.None, new AsyncCallback(OnReceived), clientSocket);
+				clientSocket.BeginReceive(receiveBytes, 0, receiveBytes.Length, SocketFlags.None, new AsyncCallback(OnReceived), clientSocket);
 			}
 			catch (Exception asyncException)
 			{

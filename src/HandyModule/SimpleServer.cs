@@ -4,7 +4,6 @@ using System.Net;
 using System.Collections;
 using System.IO;
 using System.Text;
-using HandyModule;
 
 namespace HandyModule
 {
@@ -218,7 +217,7 @@ namespace HandyModule
 					cS.buffer[i] = Byte.MinValue;
 
 				// 开启客户端异步接收
-				cS.socket.BeginReceive(cS.buffer, 0, cS.buffer.Length, SocketFlags.None, new AsyncCallback(OnDataReceived), (ReceiveState)asyn.AsyncState);
+				cS.socket.BeginReceive(cS.buffer, 0, cS.buffer.Length, SocketFlags.None, new AsyncCallback(OnDataReceived), cS);
 			}
 			catch (Exception ex)
 			{
@@ -239,7 +238,7 @@ namespace HandyModule
 		public bool SendText(string text)
 		{
 			// 设置文字转换为数据
-			Byte[] byteDateLine = Encoding.UTF8.GetBytes(text.ToCharArray());
+			Byte[] byteDataLine = Encoding.UTF8.GetBytes(text.ToCharArray());
 			bool sent = true;
 
 			try
@@ -254,7 +253,7 @@ namespace HandyModule
 						try
 						{
 							// 发送文字数据
-							clientSocket.Send(byteDateLine);
+							clientSocket.Send(byteDataLine);
 						}
 						catch (Exception ex)
 						{
@@ -288,7 +287,7 @@ namespace HandyModule
 		public bool SendText(string text, int socketIndex = 0)
 		{
 			// 设置文字转换为数据
-			Byte[] byteDateLine = Encoding.UTF8.GetBytes(text.ToCharArray());
+			Byte[] byteDataLine = Encoding.UTF8.GetBytes(text.ToCharArray());
 
 			// An index out of range throws here, outside the try, to the caller.
 			Socket clientSocket = (Socket)clientArrayList[socketIndex];
@@ -297,7 +296,7 @@ namespace HandyModule
 				if (clientSocket != null && clientSocket.Connected)
 				{
 					// 发送文字数据
-					clientSocket.Send(byteDateLine);
+					clientSocket.Send(byteDataLine);
 
 					// 抛出发送成功事件
 					OnSendTextEvent?.Invoke(this, new SocketMessagedEventArgs(clientSocket.RemoteEndPoint, text, "SendText"));

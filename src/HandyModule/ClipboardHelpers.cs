@@ -191,12 +191,12 @@ namespace HandyModule
         {
             try
             {
-                bool ContainsImage = Clipboard.ContainsImage();
+                bool containsImage = Clipboard.ContainsImage();
 
-                if (checkContainsImage) { return ContainsImage ? GetBitmapFromClipboard() : null; }
-                Debug.WriteLine("Contains image: " + ContainsImage);
+                if (checkContainsImage) { return containsImage ? GetBitmapFromClipboard() : null; }
+                Debug.WriteLine("Contains image: " + containsImage);
 
-                if (ContainsImage) { return GetBitmapFromClipboard(); }
+                if (containsImage) { return GetBitmapFromClipboard(); }
                 else
                 {
 
@@ -274,7 +274,7 @@ namespace HandyModule
                 }
                 else
                 {
-                    var pngData = dataObject.GetData("PNG");
+                    var pngData = dataObject.GetData(FORMAT_PNG);
                     return (Bitmap)LoadImageFromStream((MemoryStream)pngData);
                 }
             }
@@ -313,10 +313,10 @@ namespace HandyModule
                 // The list is read before the format check. The copy is returned only when a
                 // file-drop list is present, and null otherwise.
                 var FileDropList = Clipboard.GetFileDropList();
-                var GetListPath = new string[FileDropList.Count];
-                FileDropList.CopyTo(GetListPath, 0);
-                if (checkContainsFileDropList) { return Clipboard.ContainsFileDropList() ? GetListPath : null; }
-                return Clipboard.ContainsFileDropList() ? GetListPath : null;
+                var listPaths = new string[FileDropList.Count];
+                FileDropList.CopyTo(listPaths, 0);
+                if (checkContainsFileDropList) { return Clipboard.ContainsFileDropList() ? listPaths : null; }
+                return Clipboard.ContainsFileDropList() ? listPaths : null;
             }
             catch { return null; }
         }

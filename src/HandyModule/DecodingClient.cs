@@ -85,9 +85,9 @@ namespace HandyModule
         /// Passes on the sender and arguments as received, so subscribers see the raising object,
         /// not this client. With no subscribers nothing happens.
         /// </summary>
-        void msgDelegate(object a, MessageEventArgs b)
+        void msgDelegate(object sender, MessageEventArgs e)
         {
-            OnMessagedEvent?.Invoke(a, b);
+            OnMessagedEvent?.Invoke(sender, e);
         }
         #endregion
     }

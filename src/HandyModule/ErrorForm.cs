@@ -157,9 +157,9 @@ namespace HandyModule
                         Logger.Instance.CrashLogPath = crashLogPath;
                         reportLogPath = crashLogPath;
                     }
-                    catch (Exception error2)
+                    catch (Exception error)
                     {
-                        Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 " + error2.ToString());
+                        Logger.Instance.Log("SaveLogFilesSubActionNoErrorForm1 " + error.ToString());
                     }
                 }
                 // Holds the last reserve target copied, or the current log file when none was;

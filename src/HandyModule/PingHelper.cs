@@ -57,7 +57,7 @@ namespace HandyModule
             {
                 // A name that is not an IP literal is resolved through DNS, and the first address
                 // returned is used; a name that does not resolve gives null.
-                try { ipAddress = Dns.GetHostAddresses(hostAddress)?.FirstOrDefault<IPAddress>(); }
+                try { ipAddress = Dns.GetHostAddresses(hostAddress)?.FirstOrDefault(); }
                 catch (SocketException) { }
             }
 

@@ -31,13 +31,7 @@ namespace HandyModule
             {
                 // ToList stores a new list, so later changes to the caller's list do not reach
                 // this result.
-                List<PingReply> list;
-
-                if (value == null)
-                    list = null;
-                else
-                    list = value.ToList();
-                pingReplyList = list;
+                pingReplyList = value?.ToList();
             }
         }
 
@@ -51,7 +45,7 @@ namespace HandyModule
             {
                 // Only successful replies count. With none, or with no list, the value is 0;
                 // replies of 10 ms, 20 ms and one failure give 10.
-                return (this.PingReplyList?.Where(x => x.Status == IPStatus.Success)?.Select(x => x.RoundtripTime) ?? new long[] { 0 }).DefaultIfEmpty(0).Min<long>().CastTo<int>(0);
+                return (this.PingReplyList?.Where(x => x.Status == IPStatus.Success)?.Select(x => x.RoundtripTime) ?? new long[] { 0 }).DefaultIfEmpty(0).Min().CastTo<int>(0);
             }
         }
 
@@ -63,7 +57,7 @@ namespace HandyModule
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (this.PingReplyList?.Where(x => x.Status == IPStatus.Success)?.Select(x => x.RoundtripTime) ?? new long[] { 0 }).DefaultIfEmpty(0).Max<long>().CastTo<int>(0);
+                return (this.PingReplyList?.Where(x => x.Status == IPStatus.Success)?.Select(x => x.RoundtripTime) ?? new long[] { 0 }).DefaultIfEmpty(0).Max().CastTo<int>(0);
             }
         }
 
@@ -98,7 +92,7 @@ namespace HandyModule
         public override string ToString()
         {
             // The count includes failed replies.
-            return $"{(this.Status ? "Success" : "Error" )} : Min = {this.Min}, Max = {this.Max}, Avg = {this.Average}, 갯수{(this.PingReplyList?.Count ?? 0).ToString()}";
+            return $"{(this.Status ? "Success" : "Error" )} : Min = {this.Min}, Max = {this.Max}, Avg = {this.Average}, 갯수{this.PingReplyList?.Count ?? 0}";
         }
     }
 }

@@ -128,19 +128,19 @@ namespace HandyModule.HidLibrary
 		/// Filled once by the static constructor and passed by ref to SetupDiGetDeviceProperty as
 		/// the key to query.
 		/// </summary>
-		internal static NativeMethods.DEVPROPKEY DevicePropertyKey;
+		internal static DEVPROPKEY DevicePropertyKey;
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, ExactSpelling = true, SetLastError = true)]
-		internal static extern bool CancelIoEx(IntPtr p0, IntPtr p1);
+		internal static extern bool CancelIoEx(IntPtr fileHandle, IntPtr overlapped);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, ExactSpelling = true, SetLastError = true)]
-		internal static extern bool CloseHandle(IntPtr p0);
+		internal static extern bool CloseHandle(IntPtr handle);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-		internal static extern IntPtr CreateEvent(ref NativeMethods.SecurityAttributes p0, int p1, int p2, string p3);
+		internal static extern IntPtr CreateEvent(ref SecurityAttributes eventAttributes, int manualReset, int initialState, string name);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-		internal static extern IntPtr CreateFile(string p0, uint p1, int p2, ref NativeMethods.SecurityAttributes p3, int p4, int p5, IntPtr p6);
+		internal static extern IntPtr CreateFile(string fileName, uint desiredAccess, int shareMode, ref SecurityAttributes securityAttributes, int creationDisposition, int flagsAndAttributes, IntPtr templateFile);
 
 		/// <summary>
 		/// With overlapped I/O the kernel may write to the buffer and the NativeOverlapped after
@@ -148,98 +148,98 @@ namespace HandyModule.HidLibrary
 		/// completion.
 		/// </summary>
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-		internal static extern bool ReadFile(IntPtr p0, IntPtr p1, uint p2, out uint p3, [In] ref NativeOverlapped p4);
+		internal static extern bool ReadFile(IntPtr fileHandle, IntPtr buffer, uint numberOfBytesToRead, out uint numberOfBytesRead, [In] ref NativeOverlapped overlapped);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-		internal static extern uint WaitForSingleObject(IntPtr p0, int p1);
+		internal static extern uint WaitForSingleObject(IntPtr handle, int milliseconds);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-		internal static extern bool GetOverlappedResult(IntPtr p0, [In] ref NativeOverlapped p1, out uint p2, bool p3);
+		internal static extern bool GetOverlappedResult(IntPtr fileHandle, [In] ref NativeOverlapped overlapped, out uint numberOfBytesTransferred, bool wait);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool WriteFile(IntPtr p0, byte[] p1, uint p2, out uint p3, [In] ref NativeOverlapped p4);
+		internal static extern bool WriteFile(IntPtr fileHandle, byte[] buffer, uint numberOfBytesToWrite, out uint numberOfBytesWritten, [In] ref NativeOverlapped overlapped);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		public unsafe static extern bool SetupDiGetDeviceRegistryProperty(IntPtr deviceInfoSet, ref NativeMethods.SP_DEVINFO_DATA deviceInfoData, int propertyVal, ref int propertyRegDataType, void* propertyBuffer, int propertyBufferSize, ref int requiredSize);
+		public unsafe static extern bool SetupDiGetDeviceRegistryProperty(IntPtr deviceInfoSet, ref SP_DEVINFO_DATA deviceInfoData, int propertyVal, ref int propertyRegDataType, void* propertyBuffer, int propertyBufferSize, ref int requiredSize);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-		public unsafe static extern bool SetupDiGetDeviceProperty(IntPtr deviceInfo, ref NativeMethods.SP_DEVINFO_DATA deviceInfoData, ref NativeMethods.DEVPROPKEY propkey, ref uint propertyDataType, void* propertyBuffer, int propertyBufferSize, ref int requiredSize, uint flags);
+		public unsafe static extern bool SetupDiGetDeviceProperty(IntPtr deviceInfo, ref SP_DEVINFO_DATA deviceInfoData, ref DEVPROPKEY propkey, ref uint propertyDataType, void* propertyBuffer, int propertyBufferSize, ref int requiredSize, uint flags);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool SetupDiEnumDeviceInfo(IntPtr p0, int p1, ref NativeMethods.SP_DEVINFO_DATA p2);
+		internal static extern bool SetupDiEnumDeviceInfo(IntPtr deviceInfoSet, int memberIndex, ref SP_DEVINFO_DATA deviceInfoData);
 
 		/// <summary>
 		/// Every list returned by SetupDiGetClassDevs must be released here.
 		/// </summary>
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		internal static extern int SetupDiDestroyDeviceInfoList(IntPtr p0);
+		internal static extern int SetupDiDestroyDeviceInfoList(IntPtr deviceInfoSet);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool SetupDiEnumDeviceInterfaces(IntPtr p0, ref NativeMethods.SP_DEVINFO_DATA p1, ref Guid p2, int p3, ref NativeMethods.DeviceInterfaceData p4);
+		internal static extern bool SetupDiEnumDeviceInterfaces(IntPtr deviceInfoSet, ref SP_DEVINFO_DATA deviceInfoData, ref Guid interfaceClassGuid, int memberIndex, ref DeviceInterfaceData deviceInterfaceData);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		internal static extern IntPtr SetupDiGetClassDevs(ref Guid p0, string p1, IntPtr p2, int p3);
+		internal static extern IntPtr SetupDiGetClassDevs(ref Guid classGuid, string enumerator, IntPtr parentWindow, int flags);
 
 		/// <summary>
-		/// Call with IntPtr.Zero and size 0 first to learn the required size in p4, then fill the
+		/// Call with IntPtr.Zero and size 0 first to learn the required size in requiredSize, then fill the
 		/// struct with the overload below.
 		/// </summary>
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool SetupDiGetDeviceInterfaceDetail(IntPtr p0, ref NativeMethods.DeviceInterfaceData p1, IntPtr p2, int p3, ref int p4, IntPtr p5);
+		internal static extern bool SetupDiGetDeviceInterfaceDetail(IntPtr deviceInfoSet, ref DeviceInterfaceData deviceInterfaceData, IntPtr deviceInterfaceDetailData, int deviceInterfaceDetailDataSize, ref int requiredSize, IntPtr deviceInfoData);
 
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool SetupDiGetDeviceInterfaceDetail(IntPtr p0, ref NativeMethods.DeviceInterfaceData p1, ref NativeMethods.DeviceInterfaceDetailData p2, int p3, ref int p4, IntPtr p5);
+		internal static extern bool SetupDiGetDeviceInterfaceDetail(IntPtr deviceInfoSet, ref DeviceInterfaceData deviceInterfaceData, ref DeviceInterfaceDetailData deviceInterfaceDetailData, int deviceInterfaceDetailDataSize, ref int requiredSize, IntPtr deviceInfoData);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetAttributes(IntPtr p0, ref NativeMethods.HidAttributes p1);
+		internal static extern bool HidD_GetAttributes(IntPtr hidDeviceObject, ref HidAttributes attributes);
 
 		/// <summary>
 		/// Byte 0 of the buffer must hold the report ID (0 when the device uses none), and the
 		/// length counts that byte.
 		/// </summary>
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetFeature(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_GetFeature(IntPtr hidDeviceObject, byte[] reportBuffer, int reportBufferLength);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetInputReport(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_GetInputReport(IntPtr hidDeviceObject, byte[] reportBuffer, int reportBufferLength);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern void HidD_GetHidGuid(ref Guid p0);
+		internal static extern void HidD_GetHidGuid(ref Guid hidGuid);
 
 		/// <summary>
 		/// Preparsed data obtained here must be released with HidD_FreePreparsedData.
 		/// </summary>
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetPreparsedData(IntPtr p0, ref IntPtr p1);
+		internal static extern bool HidD_GetPreparsedData(IntPtr hidDeviceObject, ref IntPtr preparsedData);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_FreePreparsedData(IntPtr p0);
+		internal static extern bool HidD_FreePreparsedData(IntPtr preparsedData);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_SetFeature(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_SetFeature(IntPtr hidDeviceObject, byte[] reportBuffer, int reportBufferLength);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_SetOutputReport(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_SetOutputReport(IntPtr hidDeviceObject, byte[] reportBuffer, int reportBufferLength);
 
 		/// <summary>
 		/// Returns an NTSTATUS, not a bool; success is HIDP_STATUS_SUCCESS (0x00110000), so zero
 		/// means failure.
 		/// </summary>
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern int HidP_GetCaps(IntPtr p0, ref NativeMethods.HidpCaps p1);
+		internal static extern int HidP_GetCaps(IntPtr preparsedData, ref HidpCaps capabilities);
 
 		/// <summary>
-		/// Writes a null-terminated UTF-16 string and p2 is in bytes: a 254-byte buffer holds 126
-		/// characters plus the terminator.
+		/// Writes a null-terminated UTF-16 string and bufferLength is in bytes: a 254-byte buffer
+		/// holds 126 characters plus the terminator.
 		/// </summary>
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetProductString(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_GetProductString(IntPtr hidDeviceObject, byte[] buffer, int bufferLength);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetManufacturerString(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_GetManufacturerString(IntPtr hidDeviceObject, byte[] buffer, int bufferLength);
 
 		[DllImport("hid.dll", CharSet = CharSet.Unicode)]
-		internal static extern bool HidD_GetSerialNumberString(IntPtr p0, byte[] p1, int p2);
+		internal static extern bool HidD_GetSerialNumberString(IntPtr hidDeviceObject, byte[] buffer, int bufferLength);
 
 		/// <summary>
 		/// Pass the first element of an array by ref so the native side gets the array's address;
@@ -265,7 +265,7 @@ namespace HandyModule.HidLibrary
 
 		static NativeMethods()
 		{
-			NativeMethods.DevicePropertyKey = new NativeMethods.DEVPROPKEY
+			DevicePropertyKey = new DEVPROPKEY
 			{
 				fmtid = new Guid(1410045054u, 35648, 17852, 168, 162, 106, 11, 137, 76, 189, 162),
 				pid = 4u

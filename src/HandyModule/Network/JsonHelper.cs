@@ -10,9 +10,9 @@ namespace HandyModule.Network
         /// <summary>
         /// The text of the key's value in a JSON object reply; empty when the key is absent.
         /// </summary>
-        public static string GetValue(object reply, string key)
+        public static string GetValue(string reply, string key)
         {
-            JToken value = JObject.Parse(reply.ToString())[key];
+            JToken value = JObject.Parse(reply)[key];
             return value == null ? "" : value.ToString();
         }
     }

@@ -20,15 +20,12 @@ namespace HandyModule.Network
 		{
 			// Uploads the caller's file, its extension as "format".
 			byte[] array = Common.Tools.ReadFileToByteArray(filePath);
-			Dictionary<string, string> valueTuples = new Dictionary<string, string>();
-			valueTuples.Add("file", Convert.ToBase64String(array));
-			valueTuples.Add("format", Path.GetExtension(filePath));
-			valueTuples.Add("mask", array.ComputeHash().ToHexString());
-			string contentMd5;
-			string date;
-			string authorization;
-			array.CreateSignature(out contentMd5, out date, out authorization);
-			object obj = HttpRequestMethods.PostMethod(url, timeout, valueTuples, new Dictionary<string, string>
+			Dictionary<string, string> fields = new Dictionary<string, string>();
+			fields.Add("file", Convert.ToBase64String(array));
+			fields.Add("format", Path.GetExtension(filePath));
+			fields.Add("mask", array.ComputeHash().ToHexString());
+			array.CreateSignature(out string contentMd5, out string date, out string authorization);
+			string response = HttpRequestMethods.PostMethod(url, timeout, fields, new Dictionary<string, string>
 			{
 				{
 					"ContentMD5",
@@ -47,8 +44,8 @@ namespace HandyModule.Network
 					authorization
 				}
 			}, null);
-			string value = JsonHelper.GetValue(obj, "errorCode");
-			string message = JsonHelper.GetValue(obj, "msg");
+			string value = JsonHelper.GetValue(response, "errorCode");
+			string message = JsonHelper.GetValue(response, "msg");
 			// Any non-empty "msg" is treated as an error and thrown. Otherwise the "errorCode"
 			// value is returned.
 			if (message != "")
@@ -61,23 +58,19 @@ namespace HandyModule.Network
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string HttpRequestMultipartPostMethod(string url, int timeout, Dictionary<string, string> keyValues)
 		{
-			object obj;
+			string response;
 			// With a "file" key, the value is read as a path, replaced by the file's Base64
 			// content, and a "mask" hash is added. This changes the caller's dictionary, and a
 			// "mask" key already present makes Add throw.
 			if (keyValues.ContainsKey("file"))
 			{
-				byte[] array = Common.Tools.ReadFileToByteArray(keyValues["file"].ToString());
-				Dictionary<string, string> valueTuples = keyValues;
-				valueTuples["file"] = Convert.ToBase64String(array);
-				valueTuples.Add("mask", array.ComputeHash().ToHexString());
-				string contentMd5;
-				string date;
-				string authorization;
+				byte[] array = Common.Tools.ReadFileToByteArray(keyValues["file"]);
+				keyValues["file"] = Convert.ToBase64String(array);
+				keyValues.Add("mask", array.ComputeHash().ToHexString());
 				// The signature is computed over the raw file bytes, not over the encoded form
 				// fields.
-				array.CreateSignature(out contentMd5, out date, out authorization);
-				obj = HttpRequestMethods.PostMethod(url, timeout, valueTuples, new Dictionary<string, string>
+				array.CreateSignature(out string contentMd5, out string date, out string authorization);
+				response = HttpRequestMethods.PostMethod(url, timeout, keyValues, new Dictionary<string, string>
 				{
 					{
 						"ContentMD5",
@@ -101,10 +94,10 @@ namespace HandyModule.Network
 			{
 				// Without a file, the fields go as unsigned JSON.
 				string json = JsonConvert.SerializeObject(keyValues);
-				obj = HttpRequestMethods.PostString(url, timeout, null, json);
+				response = HttpRequestMethods.PostString(url, timeout, null, json);
 			}
-			string value = JsonHelper.GetValue(obj, "errorCode");
-			string message = JsonHelper.GetValue(obj, "msg");
+			string value = JsonHelper.GetValue(response, "errorCode");
+			string message = JsonHelper.GetValue(response, "msg");
 			if (message != "")
 			{
 				throw new Exception(message);
@@ -115,12 +108,9 @@ namespace HandyModule.Network
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string HttpRequestPostMethod(string url, int timeout, string contentType, string postString)
 		{
-			string contentMd5;
-			string date;
-			string authorization;
 			// The signature covers the exact body string, so the body must not change after
 			// signing.
-			postString.CreateSignature(out contentMd5, out date, out authorization);
+			postString.CreateSignature(out string contentMd5, out string date, out string authorization);
 			string response = HttpRequestMethods.PostString(url, timeout, new Dictionary<string, string>
 			{
 				{
@@ -152,14 +142,11 @@ namespace HandyModule.Network
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string HttpRequestPostMethod(string url, int timeout, string contentType, string postString, Dictionary<string, string> headers)
 		{
-			string contentMd5;
-			string date;
-			string authorization;
-			postString.CreateSignature(out contentMd5, out date, out authorization);
+			postString.CreateSignature(out string contentMd5, out string date, out string authorization);
 			// A supplied dictionary is changed in place. The signing headers overwrite any
 			// same-named entries. Unlike the overload above, the raw response is returned without
 			// error checks.
-			Dictionary<string, string> dictionary = headers == null ? new Dictionary<string, string>() : headers;
+			Dictionary<string, string> dictionary = headers ?? new Dictionary<string, string>();
 			dictionary["ContentMD5"] = contentMd5;
 			dictionary["Content-Type"] = contentType;
 			dictionary["Date"] = date;
@@ -183,7 +170,7 @@ namespace HandyModule.Network
 		public static string HttpRequestGetMethod(string url, int timeout, string contentType, Dictionary<string, string> headers)
 		{
 			// A supplied dictionary is changed in place, and its Content-Type is overwritten.
-			Dictionary<string, string> dictionary = headers == null ? new Dictionary<string, string>() : headers;
+			Dictionary<string, string> dictionary = headers ?? new Dictionary<string, string>();
 			dictionary["Content-Type"] = contentType;
 			return HttpRequestMethods.GetString(url, timeout, dictionary);
 		}

@@ -33,10 +33,6 @@ namespace HandyModule.Example
 
             var received = new ManualResetEvent(false);
             var server = new SimpleServer(port);
-            server.OnListenEvent += (s, e) => { };
-            server.OnConnectEvent += (s, e) => { };
-            server.OnDisconnectEvent += (s, e) => { };
-            server.OnMessagedEvent += (s, e) => { };
             server.OnReceivedEvent += (s, e) =>
             {
                 Console.WriteLine("Server received from " + e.EndPoint + ": " + Encoding.UTF8.GetString(e.Data));
@@ -45,10 +41,6 @@ namespace HandyModule.Example
             server.Active();
 
             var client = new SimpleClient("127.0.0.1", port);
-            client.OnConnectEvent += (s, e) => { };
-            client.OnDisconnectEvent += (s, e) => { };
-            client.OnMessagedEvent += (s, e) => { };
-            client.OnSendTextEvent += (s, e) => { };
             client.Connect();
             client.SendText(text);
             bool arrived = received.WaitOne(5000);

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Windows.Forms.Design;
 namespace HandyModule.Camera
 {
     partial class CameraOptions
@@ -103,7 +104,7 @@ namespace HandyModule.Camera
         /// <summary>
         /// 相机配置文件.
         /// </summary>
-        [Editor(typeof(DirectoryNameEditor), typeof(UITypeEditor))]
+        [Editor(typeof(FolderNameEditor), typeof(UITypeEditor))]
         [Description("相机配置文件")]
         [Category("Camera")]
         public String ConfigPath

@@ -181,8 +181,8 @@ namespace HandyModule.HidLibrary
 		internal static extern IntPtr SetupDiGetClassDevs(ref Guid classGuid, string enumerator, IntPtr parentWindow, int flags);
 
 		/// <summary>
-		/// Call with IntPtr.Zero and size 0 first to learn the required size in requiredSize, then fill the
-		/// struct with the overload below.
+		/// Call with IntPtr.Zero and size 0 first to learn the required size in requiredSize, then
+		/// fill the struct with the overload below.
 		/// </summary>
 		[DllImport("setupapi.dll", CharSet = CharSet.Unicode)]
 		internal static extern bool SetupDiGetDeviceInterfaceDetail(IntPtr deviceInfoSet, ref DeviceInterfaceData deviceInterfaceData, IntPtr deviceInterfaceDetailData, int deviceInterfaceDetailDataSize, ref int requiredSize, IntPtr deviceInfoData);

@@ -102,25 +102,25 @@ namespace HandyModule
         //ReceiveCallback
         private void OnReceive(IAsyncResult ar)
         {
-            int num = 0;
+            int bytesRead = 0;
             try
             {
                 // A count of 0 means the peer closed the connection; an empty array is reported
                 // and no further receive is posted, so reading stops.
-                num = g_Socket.EndReceive(ar);
-                var  array = new byte[num];
-                if (num > 0)
+                bytesRead = g_Socket.EndReceive(ar);
+                var received = new byte[bytesRead];
+                if (bytesRead > 0)
                 {
-                    Array.Copy(((StateObject)ar.AsyncState).Buffer, array, num);
+                    Array.Copy(((StateObject)ar.AsyncState).Buffer, received, bytesRead);
                     // The next receive is posted before the data is handed on, so no bytes are
                     // missed; the shared buffer is reused, which is why the bytes are copied
                     // first.
                     g_Socket.BeginReceive(((StateObject)ar.AsyncState).Buffer, 0, StateObject.BufferSize, SocketFlags.None, new AsyncCallback(OnReceive), ar.AsyncState);
-                    OnDataReceived(array);
+                    OnDataReceived(received);
                 }
                 else
                 {
-                    OnDataReceived(array);
+                    OnDataReceived(received);
                 }
                 
             }

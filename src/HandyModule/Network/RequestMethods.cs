@@ -19,12 +19,12 @@ namespace HandyModule.Network
 		public static string HttpRequestMultipartPostMethod(string url, int timeout, string filePath)
 		{
 			// Uploads the caller's file, its extension as "format".
-			byte[] array = Common.Tools.ReadFileToByteArray(filePath);
+			byte[] fileBytes = Common.Tools.ReadFileToByteArray(filePath);
 			Dictionary<string, string> fields = new Dictionary<string, string>();
-			fields.Add("file", Convert.ToBase64String(array));
+			fields.Add("file", Convert.ToBase64String(fileBytes));
 			fields.Add("format", Path.GetExtension(filePath));
-			fields.Add("mask", array.ComputeHash().ToHexString());
-			array.CreateSignature(out string contentMd5, out string date, out string authorization);
+			fields.Add("mask", fileBytes.ComputeHash().ToHexString());
+			fileBytes.CreateSignature(out string contentMd5, out string date, out string authorization);
 			string response = HttpRequestMethods.PostMethod(url, timeout, fields, new Dictionary<string, string>
 			{
 				{
@@ -64,12 +64,12 @@ namespace HandyModule.Network
 			// "mask" key already present makes Add throw.
 			if (keyValues.ContainsKey("file"))
 			{
-				byte[] array = Common.Tools.ReadFileToByteArray(keyValues["file"]);
-				keyValues["file"] = Convert.ToBase64String(array);
-				keyValues.Add("mask", array.ComputeHash().ToHexString());
+				byte[] fileBytes = Common.Tools.ReadFileToByteArray(keyValues["file"]);
+				keyValues["file"] = Convert.ToBase64String(fileBytes);
+				keyValues.Add("mask", fileBytes.ComputeHash().ToHexString());
 				// The signature is computed over the raw file bytes, not over the encoded form
 				// fields.
-				array.CreateSignature(out string contentMd5, out string date, out string authorization);
+				fileBytes.CreateSignature(out string contentMd5, out string date, out string authorization);
 				response = HttpRequestMethods.PostMethod(url, timeout, keyValues, new Dictionary<string, string>
 				{
 					{

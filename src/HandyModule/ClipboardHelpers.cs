@@ -121,11 +121,11 @@ namespace HandyModule
                 // A missing file returns false and leaves the clipboard unchanged.
                 if (!File.Exists(path)) { return false; }
 
-                var FileDropList = new StringCollection();
-                FileDropList.Add(path);
+                var fileDropList = new StringCollection();
+                fileDropList.Add(path);
 
                 var dataObject = new DataObject();
-                dataObject.SetFileDropList(FileDropList);
+                dataObject.SetFileDropList(fileDropList);
                 return SetDataObject(dataObject);
             }
             catch { return false; }
@@ -139,16 +139,16 @@ namespace HandyModule
         {
             try
             {
-                var FileDropList = new StringCollection();
+                var fileDropList = new StringCollection();
                 foreach (string path in paths)
                 {
                     if (!File.Exists(path)) { continue; }
-                    FileDropList.Add(path);
+                    fileDropList.Add(path);
                 }
-                if (FileDropList.Count > 0)
+                if (fileDropList.Count > 0)
                 {
                     var dataObject = new DataObject();
-                    dataObject.SetFileDropList(FileDropList);
+                    dataObject.SetFileDropList(fileDropList);
                     return SetDataObject(dataObject);
                 }
                 else { return false; }
@@ -312,9 +312,9 @@ namespace HandyModule
             {
                 // The list is read before the format check. The copy is returned only when a
                 // file-drop list is present, and null otherwise.
-                var FileDropList = Clipboard.GetFileDropList();
-                var listPaths = new string[FileDropList.Count];
-                FileDropList.CopyTo(listPaths, 0);
+                var fileDropList = Clipboard.GetFileDropList();
+                var listPaths = new string[fileDropList.Count];
+                fileDropList.CopyTo(listPaths, 0);
                 if (checkContainsFileDropList) { return Clipboard.ContainsFileDropList() ? listPaths : null; }
                 return Clipboard.ContainsFileDropList() ? listPaths : null;
             }

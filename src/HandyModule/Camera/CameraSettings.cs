@@ -100,6 +100,7 @@ namespace HandyModule.Camera
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void TimerStatus_Tick(object sender, EventArgs e)
 		{
+			this.frameRate.UpdateFps();
 			double fps = this.frameRate.CurrentFps();
 			// Elapsed time counts from the last SoftTrigger, which restarts the watch. For
 			// example, 1534 ms shows as 1.53 s.
